@@ -20,7 +20,11 @@ namespace Sylelor.ContentSharing.Common
 		/// Implicit values from 0 (Stop) to 11 (CausedException). Order matters wherever the
 		/// numbers are stored or compared.
 		/// </summary>
-		Stop,Starting,Started,Connecting2RCS,Connected2RCS,ReConnect2RCS,ReConnecting2RCS,Shuttingdown,ReStartPWS,ServingContent,Waiting,CausedException
+		Stop,Starting,Started,Connecting2RCS,Connected2RCS,ReConnect2RCS,ReConnecting2RCS,Shuttingdown,ReStartPWS,ServingContent,Waiting,CausedException,
+		// Names the web server (PWSServerHost) raises; the handlers react to the older names.
+		PWSSTATUS_NOTSTARTED, PWSSTATUS_STARTING, PWSSTATUS_INPROGRESS, PWSSTATUS_LISTENING, PWSSTATUS_ENDED, RCSerror,
+		Die, Launched, Running,
+		PWSSTATUS_CONNECTED = Started, PWSSTATUS_OFFLINE = Die, PWSSTATUS_ENDEDUNEXPECTEDLY = Launched, PWSSTATUS_ERROR = Running
 	 }
 
 	

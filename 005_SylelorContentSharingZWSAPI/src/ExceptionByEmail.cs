@@ -53,6 +53,7 @@ namespace Sylelor.ContentSharing.ZWSAPI
 
         public void SendException()
         {
+            GetZWSInstance(_SylelorWebServicePath).SendException(_Sender, _ErrorMessage);
         }
     }
 }
