@@ -12,7 +12,6 @@ using System.Diagnostics;
 using Sylelor.ContentSharing.Common;
 using Sylelor.ContentSharing.Common.Objects;
 using Sylelor.ContentSharing.Networking.UPnP;
-using Sylelor.ContentSharing.Common.ObjectPool;
 using Sylelor.ContentSharing.Shell;
 
 namespace Sylelor.ContentSharing.PWSLibrary
@@ -37,7 +36,8 @@ namespace Sylelor.ContentSharing.PWSLibrary
         private InformMe ZINGReplyRecievedHandler;
         private Thread keepAliveThread;
         private DateTime lastReplytime;
-        internal static ArrayList RCSList;
+        internal static ArrayList RCSList = new ArrayList();
+        public static int PageSize = 20;
 
         public static PWSStatus PWSState = PWSStatus.PWSSTATUS_NOTSTARTED;
         public static Hashtable pTableConnections = CollectionsUtil.CreateCaseInsensitiveHashtable(); //List of Connections
@@ -730,6 +730,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                             if (PWSPort == -1 && PWSStartupFail != null)
                             {
                                 this.PWSStartupFail("UpNpError", PWSPort);
+                                connectDone.Set();
                                 return;
                             }
                             else if (PWSPort < -1 && PWSStartupFail != null)

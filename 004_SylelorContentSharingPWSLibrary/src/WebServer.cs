@@ -731,8 +731,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     for (j = 0; j < records.Length; j++)
                     {
                         int recordslength = records[j].Length;
-                        // The security flag is the final character because ConvertToRecords
-                        // appends it directly after the index with no separator.
+                        // The security flag is the last column, a single character.
                         string isSecure = records[j].Substring(recordslength - 1).ToString();
                         if (isSecure == "0")
                         {
@@ -1024,6 +1023,11 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     {
                         //Display the default ThumbNail if Any of the error occurs.
                         pic = getThumbnailFromServerCache(sMyWebServerRoot + errorGif);
+                        if (pic == null)
+                        {
+                            pic = File.ReadAllBytes(sMyWebServerRoot + errorGif);
+                            PWSServerHost.AddDataToCache(sMyWebServerRoot + errorGif, pic);
+                        }
                     }
 
                     //Send the Data to the browser.
@@ -1531,10 +1535,11 @@ namespace Sylelor.ContentSharing.PWSLibrary
         /// </summary>
         private bool IsInsideFolder(string basePath, string subPath)
         {
-            string fullBase = Path.GetFullPath(basePath + "\\").TrimEnd('\\');
-            string fullPath = Path.GetFullPath(basePath + "\\" + subPath).TrimEnd('\\');
+            char separator = Path.DirectorySeparatorChar;
+            string fullBase = Path.GetFullPath((basePath + "\\").Replace('\\', separator)).TrimEnd(separator);
+            string fullPath = Path.GetFullPath((basePath + "\\" + subPath).Replace('\\', separator)).TrimEnd(separator);
             return fullPath.Equals(fullBase, StringComparison.OrdinalIgnoreCase)
-                || fullPath.StartsWith(fullBase + "\\", StringComparison.OrdinalIgnoreCase);
+                || fullPath.StartsWith(fullBase + separator, StringComparison.OrdinalIgnoreCase);
         }
 
         /// <summary>
@@ -1862,7 +1867,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     filePrefixString.Append("(null)" + splitString);
                     filePrefixString.Append(zFInfo[i].thumbnailSize + splitString);
                     filePrefixString.Append(zFInfo[i].isDirectory + splitString);
-                    filePrefixString.Append(zFInfo[i].index);
+                    filePrefixString.Append(zFInfo[i].index + splitString);
                     if (isFolderPrivate)
                     {
                         filePrefixString.Append("2");

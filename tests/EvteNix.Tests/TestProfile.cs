@@ -24,6 +24,7 @@ namespace EvteNix.Tests
             Directory.CreateDirectory(Root);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Root, "config"));
             Environment.SetEnvironmentVariable("ZWS_STATE", Path.Combine(Root, "zws-state.xml"));
+            Environment.SetEnvironmentVariable("UPNP_SSDP", "127.0.0.1:1900");
             FirstRun = !File.Exists(ProfilePath);
             Settings = ZaprSettings.Instance(ProfilePath);
         }
