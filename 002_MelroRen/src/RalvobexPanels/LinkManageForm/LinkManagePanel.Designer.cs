@@ -16,7 +16,7 @@ namespace MelroRen.RalvobexPanels.LinkManageForm
         private void InitializeComponent ()
         {
             this.components = new System.ComponentModel.Container ();
-            this.lvShares = new MelroRen.General.RalvobexListViews.SharingListView (this.components);
+            this.lvShares = new MelroRen.General.ZaprListViews.SharingListView (this.components);
             this.chFileName = new System.Windows.Forms.ColumnHeader ();
             this.chTitle = new System.Windows.Forms.ColumnHeader ();
             this.chDateModified = new System.Windows.Forms.ColumnHeader ();
@@ -159,7 +159,7 @@ namespace MelroRen.RalvobexPanels.LinkManageForm
         private System.Windows.Forms.ColumnHeader chTitle;
         private System.Windows.Forms.ColumnHeader chDateModified;
         private System.Windows.Forms.ColumnHeader chSize;
-        private MelroRen.General.RalvobexListViews.SharingListView lvShares;
+        private MelroRen.General.ZaprListViews.SharingListView lvShares;
         private MelroRen.General.FlickerFreePanel pnlLeftGap;
         private MelroRen.General.FlickerFreePanel pnlRightGap;
         private MelroRen.General.FlickerFreePanel pnlTop;

@@ -21,13 +21,13 @@ namespace MelroRen.ZaprPanels.LoginForm
             this.tvwSylelorTree = new ZaprTree.ZpTreeView();
             this.pnlLoginInfo = new ZaprLoginPanel(this.components);
             this.lklblForgetPassword = new System.Windows.Forms.LinkLabel();
-            this.chbxAutoSignIn = new MelroRen.ZaprCheckBox.ZpCheckBox();
-            this.chbxSavePassword = new MelroRen.ZaprCheckBox.ZpCheckBox();
+            this.chbxAutoSignIn = new MelroRen.RalvobexCheckBox.ZpCheckBox();
+            this.chbxSavePassword = new MelroRen.RalvobexCheckBox.ZpCheckBox();
             this.pnlPassword = new MelroRen.General.BorderPanel(this.components);
             this.tbxPassword = new System.Windows.Forms.TextBox();
             this.pnlUserName = new MelroRen.General.BorderPanel(this.components);
             this.tbxName = new System.Windows.Forms.TextBox();
-            this.btnLogin = new MelroRen.ZaprButtons.ZpImageButton();
+            this.btnLogin = new MelroRen.RalvobexButtons.ZpImageButton();
             this.lblName = new System.Windows.Forms.Label();
             this.lklblRegister = new System.Windows.Forms.LinkLabel();
             this.lblPassword = new System.Windows.Forms.Label();
@@ -175,7 +175,7 @@ namespace MelroRen.ZaprPanels.LoginForm
             this.btnLogin.Active = true;
             this.btnLogin.Anchor = System.Windows.Forms.AnchorStyles.Top;
             this.btnLogin.BackColor = System.Drawing.Color.Transparent;
-            this.btnLogin.ButtomName = MelroRen.ZaprButtons.ZpImageButton.ButtonType.Login;
+            this.btnLogin.ButtomName = MelroRen.RalvobexButtons.ZpImageButton.ButtonType.Login;
             this.btnLogin.Location = new System.Drawing.Point(57, 97);
             this.btnLogin.Name = "btnLogin";
             this.btnLogin.Size = new System.Drawing.Size(101, 28);
@@ -292,10 +292,10 @@ namespace MelroRen.ZaprPanels.LoginForm
         private MelroRen.ZaprPanels.PanelHeader.PanelTop pnlTop;
         private ZaprTree.ZpTreeView tvwSylelorTree;
         private ZaprLoginPanel pnlLoginInfo;
-        private MelroRen.ZaprButtons.ZpImageButton btnLogin;
+        private MelroRen.RalvobexButtons.ZpImageButton btnLogin;
         private MelroRen.General.BorderPanel pnlUserName;
         private MelroRen.General.BorderPanel pnlPassword;
-        private MelroRen.ZaprCheckBox.ZpCheckBox chbxAutoSignIn;
-        private MelroRen.ZaprCheckBox.ZpCheckBox chbxSavePassword;
+        private MelroRen.RalvobexCheckBox.ZpCheckBox chbxAutoSignIn;
+        private MelroRen.RalvobexCheckBox.ZpCheckBox chbxSavePassword;
     }
 }

@@ -88,7 +88,7 @@ namespace MelroRen.ZaprPanels.LoginForm
             }
         }
 
-        public MelroRen.ZaprButtons.ZpImageButton ButtonLoginLogout
+        public MelroRen.RalvobexButtons.ZpImageButton ButtonLoginLogout
         {
             get
             {
@@ -244,7 +244,7 @@ namespace MelroRen.ZaprPanels.LoginForm
         }
 
 
-        public ZaprCheckBox.ZpCheckBox CheckboxAutoSignin
+        public RalvobexCheckBox.ZpCheckBox CheckboxAutoSignin
         {
             get
             {
@@ -268,7 +268,7 @@ namespace MelroRen.ZaprPanels.LoginForm
                 chbxSavePassword.Checked = value;
             }
         }
-        public ZaprCheckBox.ZpCheckBox CheckboxSavePassword
+        public RalvobexCheckBox.ZpCheckBox CheckboxSavePassword
         {
             get
             {
@@ -276,7 +276,7 @@ namespace MelroRen.ZaprPanels.LoginForm
             }
             set
             {
-                chbxSavePassword.Active = false;
+                chbxSavePassword = value;
             }
 
         }

@@ -22,7 +22,7 @@ namespace MelroRen.ZaprPanels.PanelHeader
             this.pctZaprLogo = new System.Windows.Forms.PictureBox();
             this.pnlTop3 = new MelroRen.General.FlickerFreePanel(this.components);
             this.pnlTop3Top = new MelroRen.General.FlickerFreePanel(this.components);
-            this.btnAddContact = new MelroRen.ZaprButtons.ZpImageButton();
+            this.btnAddContact = new MelroRen.RalvobexButtons.ZpImageButton();
             this.processbarZapr = new MelroRen.ZaprPanels.LoginForm.ProcessBar.LoginProcessBar();
             this.lblTitle = new MelroRen.General.FlickerFreeLabel();
             this.pnlTop3Bottom = new MelroRen.General.FlickFreeTable(this.components);
@@ -33,7 +33,7 @@ namespace MelroRen.ZaprPanels.PanelHeader
             this.lblWelcomeMessage = new MelroRen.General.FlickerFreeLabel();
             this.pctTop2Left = new System.Windows.Forms.PictureBox();
             this.pnlTop = new MelroRen.General.FlickerFreePanel(this.components);
-            this.btnShare = new MelroRen.ZaprButtons.ZpImageButton();
+            this.btnShare = new MelroRen.RalvobexButtons.ZpImageButton();
             this.lblBackgroundMessage = new MelroRen.General.FlickerFreeLabel();
             this.pnlTopLeft = new MelroRen.General.FlickerFreePanel(this.components);
             this.lblOwnerName = new MelroRen.General.FlickerFreeLabel();
@@ -96,7 +96,7 @@ namespace MelroRen.ZaprPanels.PanelHeader
             this.btnAddContact.Active = false;
             this.btnAddContact.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnAddContact.BackColor = System.Drawing.Color.Transparent;
-            this.btnAddContact.ButtomName = MelroRen.ZaprButtons.ZpImageButton.ButtonType.AddContact;
+            this.btnAddContact.ButtomName = MelroRen.RalvobexButtons.ZpImageButton.ButtonType.AddContact;
             this.btnAddContact.Location = new System.Drawing.Point(482, 6);
             this.btnAddContact.Name = "btnAddContact";
             this.btnAddContact.Size = new System.Drawing.Size(61, 20);
@@ -234,7 +234,7 @@ namespace MelroRen.ZaprPanels.PanelHeader
             this.btnShare.Active = true;
             this.btnShare.Anchor = System.Windows.Forms.AnchorStyles.Right;
             this.btnShare.BackColor = System.Drawing.Color.Transparent;
-            this.btnShare.ButtomName = MelroRen.ZaprButtons.ZpImageButton.ButtonType.AddShare;
+            this.btnShare.ButtomName = MelroRen.RalvobexButtons.ZpImageButton.ButtonType.AddShare;
             this.btnShare.Location = new System.Drawing.Point(471, 7);
             this.btnShare.Name = "btnShare";
             this.btnShare.Size = new System.Drawing.Size(76, 28);
@@ -342,8 +342,8 @@ namespace MelroRen.ZaprPanels.PanelHeader
         private MelroRen.ZaprPanels.LoginForm.ProcessBar.LoginProcessBar processbarZapr;
         private MelroRen.General.FlickFreeTable pnlTop3Bottom;
         private MelroRen.General.FlickerFreePanel pnlTop3Top;
-        private MelroRen.ZaprButtons.ZpImageButton btnAddContact;
-        private MelroRen.ZaprButtons.ZpImageButton btnShare;
+        private MelroRen.RalvobexButtons.ZpImageButton btnAddContact;
+        private MelroRen.RalvobexButtons.ZpImageButton btnShare;
         private System.Windows.Forms.TextBox tbxContactName;
     }
 }

@@ -34,12 +34,12 @@ namespace MelroRen.ZaprPanels.PanelHeader
 
         #region Properties
 
-        public ZaprButtons.ZpImageButton ButtonAddShare
+        public RalvobexButtons.ZpImageButton ButtonAddShare
         {
             get { return btnShare; }
         }
 
-        public ZaprButtons.ZpImageButton ButtonAddContact
+        public RalvobexButtons.ZpImageButton ButtonAddContact
         {
             get
             {
