@@ -8,18 +8,14 @@ using System.IO;
 
 using Sylelor.ContentSharing.Common;
 using Sylelor.ContentSharing.Common.Objects;
-using WPLib;
 
 using Sylelor.ContentSharing.Shell;
 using Sylelor.ContentSharing.ZWSAPI;
 
 using PWSLib = Sylelor.ContentSharing.PWSLibrary;
-using ZaprCoreApp_V1;
 using EvteNix.Global;
-using EvteNix.Global.Generic;
 using System.Web;
 using EvteNix.Global.ErrorMessage;
-using WPFUserControls;
 
 
 namespace EvteNix
@@ -377,7 +373,7 @@ namespace EvteNix
                 _ListLinks.Add(_LinkInfo);
 
             }
-            else if (linkCreateResult == ObjectCreator.LinkCreateResult.AlreadyExist)
+            else if (linkCreateResult == ObjectCreator.LinkCreateResult.ExsitingLink)
             {
                 string[] param = { fileName };
                 _MessageController.CallMessage((int)MessageKey.FileAlreadyShared, param);

@@ -8,7 +8,6 @@ using EvteNix.Global;
 
 using Sylelor.ContentSharing;
 using Sylelor.ContentSharing.Common;
-using Sylelor.ContentSharing.Common.Crypto;
 using Sylelor.ContentSharing.Shell;
 using Sylelor.ContentSharing.ZWSAPI.SylelorWS;
 
@@ -147,7 +146,7 @@ namespace EvteNix.Classes
         {
             try
             {
-                if (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.None)
+                if (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.None || _MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.Off)
                 {
                     LoginBeforePWSLaunch();
                 }

@@ -11,7 +11,6 @@ using Sylelor.ContentSharing.Shell;
 using Sylelor.ContentSharing.Common;
 using Sylelor.ContentSharing.ZWSAPI.SylelorWS;
 using Sylelor.ContentSharing.ZWSAPI.ZWSAutoUpdate;
-using Sylelor.ContentSharing.PWSLibrary.HaloWS;
 using Sylelor.ContentSharing.ZWSAPI;
 using EvteNix.Global;
 

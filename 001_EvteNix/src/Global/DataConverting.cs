@@ -49,14 +49,14 @@ namespace EvteNix.Global
                     isOnline = false;
                 }
 
-                if (userContact.currentStatus == ContactStatus.Active)
+                if (userContact.currentStatus == Sylelor.ContentSharing.ZWSAPI.SylelorWS.ContactStatus.Active)
                 {
                     isVisible = true;
                 }
 
                 // A blocked contact is still shown, which is why IsVisibleGUI is set here as well
                 // as for Active contacts.
-                if (userContact.currentStatus == ContactStatus.Blocked)
+                if (userContact.currentStatus == Sylelor.ContentSharing.ZWSAPI.SylelorWS.ContactStatus.Blocked)
                 {
                     isVisible = true;
                     isBlocked = true;
@@ -250,7 +250,7 @@ namespace EvteNix.Global
         public static ObjectContactDevice LoadPWSDataToObject(string userName, string[] contactData, bool isOnline, bool isVisible, bool isBlocked, EvteNix.Global.Enums.PWSDelegateType pwsDelegateType)
         {
             ObjectContactDevice contactDevice = new ObjectContactDevice();
-            if (pwsDelegateType == PWSDelegateType.DiePing)
+            if (pwsDelegateType == PWSDelegateType.PingReceived)
             {
                 if (contactData.Length == 6)//if device does not respond earlier,we have to add device to the local database
                 {

@@ -29,7 +29,7 @@ namespace EvteNix.Global
         /// </summary>
         public int ZWSUserRecordID = -1;
 
-        public UserContact[] UserContacts;
+        public Sylelor.ContentSharing.ZWSAPI.SylelorWS.UserContact[] UserContacts;
      
         private static UserInstanceInfo _UserInstanceInfo;
 

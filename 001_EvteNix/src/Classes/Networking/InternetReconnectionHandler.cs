@@ -68,9 +68,9 @@ namespace EvteNix.Classes.Networking
 
             // A server already Off is left alone; any other state, including Failed or None, is
             // terminated with Closing.
-            if (_MainForm.Obj_PWSStatusHandler.PWSStatus != PWSStatus.Off)
+            if (_MainForm.Obj_PWSStatusHandler.PWSStatus != EvteNix.Global.Enums.PWSStatus.Off)
             {
-                _MainForm.Obj_PWSStatusHandler.TerminatePWS(PWSStatus.Closing);
+                _MainForm.Obj_PWSStatusHandler.TerminatePWS(EvteNix.Global.Enums.PWSStatus.Closing);
             }
 
             // Blocks until EndInvoke_InternetReconnect clears the flag, and that only happens

@@ -12,7 +12,7 @@ namespace EvteNix.Classes.PWS
     using EvteNix.Global.Enums;
     using EvteNix.Global.Delegates;
     using System.Text;
-    using EvteNix.XMLSchema.DsSylelor;
+    using EvteNix.XMLSchema;
     using System.Threading;
     using System.Data;
     using PWSStatus = EvteNix.Global.Enums.PWSStatus;

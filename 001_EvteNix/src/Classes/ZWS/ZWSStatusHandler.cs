@@ -72,7 +72,7 @@ namespace EvteNix.Classes.ZWS
             catch (Exception e)
             {
                 TraceLog.WriteToExceptionLog("SylelorLiteForm-RegisterDevice: " + e.Message);
-                _StausOfRegisterDevice = Enums.RegisterDeviceStatus.Fail;
+                _StausOfRegisterDevice = Global.Enums.RegisterDeviceStatus.Fail;
             }
         }
         private void LogoutZWS()
