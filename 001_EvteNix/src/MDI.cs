@@ -79,6 +79,12 @@ namespace EvteNix
             trayIcon.Text = Library.SylelorTitle;
 
             pnlLogin.ButtonLoginLogout.Click += delegate { SignInOrOut(); };
+            ContextMenuStrip shareMenu = new ContextMenuStrip();
+            shareMenu.Items.Add("Share files...", null, delegate { ShareFromDialog(false); });
+            shareMenu.Items.Add("Share a folder...", null, delegate { ShareFromDialog(true); });
+            pnlLogin.PanelTheTop.ButtonAddShare.Click += delegate { shareMenu.Show(pnlLogin.PanelTheTop.ButtonAddShare, 0, pnlLogin.PanelTheTop.ButtonAddShare.Height); };
+            pnlLogin.PanelTheTop.ButtonAddContact.Click += delegate { AddContact(); };
+            pnlLogin.ZaprTreeView.FilesDropped += delegate(string[] files, ZaprTree.ZgNode node) { Share(files, node.Text); };
             pnlLogin.TextBoxUserName.KeyUp += new KeyEventHandler(LoginField_KeyUp);
             pnlLogin.TextBoxPassword.KeyUp += new KeyEventHandler(LoginField_KeyUp);
             _InternetStatusWatcher.OnInternetStatusChanged += new InternetStatusWatcher.Handler_InternetStatusChanged(InternetStatusChanged);
@@ -274,6 +280,51 @@ namespace EvteNix
             if (client.Isvisible)
             {
                 pnlLogin.ZaprTreeView.UpdateNodes(contact.EmailAddress, contact.SylelorContactUserID, ZaprTree.Enums.NodeType.Contact, client.IsLogin, client.IsRegistered, -1);
+            }
+        }
+
+        private void ShareFromDialog(bool isFolder)
+        {
+            string[] items = null;
+            if (isFolder)
+            {
+                using (FolderBrowserDialog dialog = new FolderBrowserDialog())
+                {
+                    if (dialog.ShowDialog(this) == DialogResult.OK) items = new[] { dialog.SelectedPath };
+                }
+            }
+            else
+            {
+                using (OpenFileDialog dialog = new OpenFileDialog { Multiselect = true })
+                {
+                    if (dialog.ShowDialog(this) == DialogResult.OK) items = dialog.FileNames;
+                }
+            }
+            if (items != null)
+            {
+                TreeNode contact = pnlLogin.ZaprTreeView.SelectedNode;
+                Share(items, contact != null ? contact.Text : null);
+            }
+        }
+
+        /// <summary>Shares the files or folders with the contact (its user name), if one is given.</summary>
+        internal void Share(string[] items, string contactUserID)
+        {
+            AddShareNoWizard share = new AddShareNoWizard(items, contactUserID != null ? new[] { contactUserID } : null, -1, _UserInstanceInfo, false, _MessageController);
+            pnlLogin.SharingInformation = share.EmailSentString;
+        }
+
+        /// <summary>Adds the user or e-mail address typed in the header as a contact.</summary>
+        private void AddContact()
+        {
+            BusinessClass.Contact contact = new BusinessClass.Contact(_UserInstanceInfo, "(null)", pnlLogin.NewContactName.Trim(), _MessageController);
+            if (contact.AddContact())
+            {
+                foreach (SylelorWS.UserContact userContact in contact.ZgContacts)
+                {
+                    LoadContact(userContact);
+                }
+                pnlLogin.PanelTheTop.ResetContactNameTextBox();
             }
         }
 
