@@ -36,7 +36,7 @@ namespace EvteNix
 
         private readonly SignIn _SignIn;
         private readonly SignOut _SignOut;
-        private readonly InternetStatusWatcher _InternetStatusWatcher = new InternetStatusWatcher();
+        internal readonly InternetStatusWatcher _InternetStatusWatcher = new InternetStatusWatcher();
         private readonly InternetReconnectionHandler _InternetReconnectionHandler;
         private readonly StatusStrip statusBar = new StatusStrip();
         private readonly ToolStripStatusLabel lblStatus = new ToolStripStatusLabel("Offline");
@@ -154,7 +154,13 @@ namespace EvteNix
             }
             else if (isInternetConnected && _IsSignedInBeforeDisconnect)
             {
+                // The reconnection holds until the connection is back; sign in once the server is down.
                 _IsSignedInBeforeDisconnect = false;
+                _InternetReconnectionHandler.IsReconnecting = false;
+                while (Obj_PWSStatusHandler.PWSStatus == Global.Enums.PWSStatus.Closing)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
                 BeginInvoke(new MethodInvoker(_SignIn.SignIn_Thread));
             }
         }

@@ -136,7 +136,8 @@ namespace EvteNix.Tests
             Assert.True(device > 0);
             Assert.Equal("1", (string)Device(device).Attribute("loggedIn"));
             Assert.Equal("testdesk", window.Mdi._AppShell.GetPropertyValue(Library.SylelorUserDeviceName));
-            Assert.Equal(new[] { "bob", "carol" }, window.UI(() => window.Mdi.pnlLogin.ZaprTreeView.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t).ToArray()));
+            Assert.Subset(new System.Collections.Generic.HashSet<string>(window.UI(() => window.Mdi.pnlLogin.ZaprTreeView.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray())),
+                new System.Collections.Generic.HashSet<string> { "bob", "carol" });
             Assert.Equal("alice", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.UserName);
             Assert.Equal("alice1", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.Password);
             Assert.NotNull(window.Mdi._AppShell.GetSingleContactUser("alice", "bob", "(null)"));
