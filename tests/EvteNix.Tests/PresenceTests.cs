@@ -89,7 +89,7 @@ namespace EvteNix.Tests
 
         private void SignIn()
         {
-            window.SignIn("alice", "alice1", TestProfile.Settings.DeviceID == 0 ? "testdesk" : null);
+            window.SignIn("alice", "alice1");
         }
 
         private bool BobOnline
@@ -109,16 +109,16 @@ namespace EvteNix.Tests
             {
                 SignIn();
                 string[] hello = bob.WaitFor(PWSCommands.HC);
-                Assert.Equal(new[] { "alice", "testdesk", "bob", "bobpc" }, hello.Take(4));
+                Assert.Equal(new[] { "alice", "alicedesk", "bob", "bobpc" }, hello.Take(4));
                 Assert.Equal(window.Mdi._UserInstanceInfo.PrivateIPAddress, hello[4]);
                 Assert.Equal("alice@mail.example", hello[8]);
                 Assert.True(BobOnline);
 
                 string[] keepAlive = bob.WaitFor(PWSCommands.ZINGEEPING, 75);
-                Assert.Equal(new[] { "alice", "testdesk", "bob", "bobpc", TestProfile.Settings.DeviceID.ToString(), "alice@mail.example" }, keepAlive);
+                Assert.Equal(new[] { "alice", "alicedesk", "bob", "bobpc", TestProfile.Settings.DeviceID.ToString(), "alice@mail.example" }, keepAlive);
 
                 window.SignOut();
-                Assert.Equal(new[] { "alice", "testdesk", "bob", "bobpc" }, bob.WaitFor(PWSCommands.ZINGEEDIE).Take(4));
+                Assert.Equal(new[] { "alice", "alicedesk", "bob", "bobpc" }, bob.WaitFor(PWSCommands.ZINGEEDIE).Take(4));
                 Assert.Equal("0", LoggedIn(TestProfile.Settings.DeviceID));
             }
         }
@@ -131,19 +131,19 @@ namespace EvteNix.Tests
                 SignIn();
                 Assert.False(BobOnline);
 
-                Peer.Send(window, PWSCommands.HC + "bob&bobpc&alice&testdesk&" + bob.Address + "&" + bob.Address + "&2&" + bob.DeviceID + "&bob@mail.example");
+                Peer.Send(window, PWSCommands.HC + "bob&bobpc&alice&alicedesk&" + bob.Address + "&" + bob.Address + "&2&" + bob.DeviceID + "&bob@mail.example");
                 ProgramWindow.WaitFor(() => BobOnline);
                 Assert.True(window.Mdi.ZaprDataSet.DsSylelor1.ZgClientTable.FindByUserEmail("bob@mail.example").IsLogin);
                 Assert.Equal("1", window.Mdi._AppShell.GetSingleContactUser("alice", "bob", "(null)").Split(Library.ColumnSplitCharacter[0])[16]);
 
-                Peer.Send(window, PWSCommands.ZINGEEPING + "bob&bobpc&alice&testdesk&" + bob.DeviceID + "&bob@mail.example");
-                Assert.Equal(new[] { "alice", "testdesk", "bob", "bobpc", TestProfile.Settings.DeviceID.ToString(), "alice@mail.example" }, bob.WaitFor(PWSCommands.ZINGREPLY));
+                Peer.Send(window, PWSCommands.ZINGEEPING + "bob&bobpc&alice&alicedesk&" + bob.DeviceID + "&bob@mail.example");
+                Assert.Equal(new[] { "alice", "alicedesk", "bob", "bobpc", TestProfile.Settings.DeviceID.ToString(), "alice@mail.example" }, bob.WaitFor(PWSCommands.ZINGREPLY));
 
-                Peer.Send(window, PWSCommands.ZINGEEDIE + "bob&bobpc&alice&testdesk&" + bob.DeviceID + "&bob@mail.example");
+                Peer.Send(window, PWSCommands.ZINGEEDIE + "bob&bobpc&alice&alicedesk&" + bob.DeviceID + "&bob@mail.example");
                 ProgramWindow.WaitFor(() => !BobOnline);
                 Assert.False(window.Mdi.ZaprDataSet.DsSylelor1.DeviceTable.FindByDeviceCode(bob.DeviceID.ToString()).IsLogin);
 
-                Peer.Send(window, PWSCommands.ZINGREPLY + "bob&bobpc&alice&testdesk&" + bob.DeviceID + "&bob@mail.example");
+                Peer.Send(window, PWSCommands.ZINGREPLY + "bob&bobpc&alice&alicedesk&" + bob.DeviceID + "&bob@mail.example");
                 ProgramWindow.WaitFor(() => BobOnline);
                 window.SignOut();
             }

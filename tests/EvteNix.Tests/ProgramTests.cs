@@ -78,15 +78,19 @@ namespace EvteNix.Tests
             return text;
         }
 
-        /// <summary>Signs in; on a device the web service does not know, names it in AddDeviceForm.</summary>
-        public void SignIn(string user, string password, string newDeviceName = null)
+        /// <summary>Signs in; on a device the web service does not know for that user, names it USERdesk.</summary>
+        public void SignIn(string user, string password)
         {
             StartSignIn(user, password);
-            if (newDeviceName != null)
+            WaitFor(() =>
             {
-                OnDialog("AddDeviceForm", form => { form.Controls.OfType<TextBox>().Single().Text = newDeviceName; form.AcceptButton.PerformClick(); });
-            }
-            WaitFor(() => Status == Status.SignedIn && UI(() => Mdi.Obj_PWSStatusHandler.IsGUIAvailable));
+                Form device = UI(() => Application.OpenForms.OfType<AddDeviceForm>().FirstOrDefault());
+                if (device != null)
+                {
+                    UI(delegate { device.Controls.OfType<TextBox>().Single().Text = user + "desk"; device.AcceptButton.PerformClick(); });
+                }
+                return Status == Status.SignedIn && UI(() => Mdi.Obj_PWSStatusHandler.IsGUIAvailable);
+            });
         }
 
         public void SignOut()
@@ -130,12 +134,12 @@ namespace EvteNix.Tests
         {
             TestProfile.Settings.DeviceID = 0;
             window.UI(delegate { window.Mdi.pnlLogin.IsSavePassword = true; });
-            window.SignIn("alice", "alice1", "testdesk");
+            window.SignIn("alice", "alice1");
 
             int device = TestProfile.Settings.DeviceID;
             Assert.True(device > 0);
             Assert.Equal("1", (string)Device(device).Attribute("loggedIn"));
-            Assert.Equal("testdesk", window.Mdi._AppShell.GetPropertyValue(Library.SylelorUserDeviceName));
+            Assert.Equal("alicedesk", window.Mdi._AppShell.GetPropertyValue(Library.SylelorUserDeviceName));
             Assert.Subset(new System.Collections.Generic.HashSet<string>(window.UI(() => window.Mdi.pnlLogin.ZaprTreeView.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray())),
                 new System.Collections.Generic.HashSet<string> { "bob", "carol" });
             Assert.Equal("alice", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.UserName);
@@ -158,7 +162,7 @@ namespace EvteNix.Tests
             int bobDevice = zws.UpdateDeviceName(2, 0, "bobpc", "127.0.0.1:1", "127.0.0.1:1", "1");
             try
             {
-                window.SignIn("alice", "alice1", TestProfile.Settings.DeviceID == 0 ? "testdesk" : null);
+                window.SignIn("alice", "alice1");
                 Assert.True(window.UI(() => window.Mdi.pnlLogin.ZaprTreeView.FindNode("bob@mail.example").IsOnline));
                 Assert.False(window.UI(() => window.Mdi.pnlLogin.ZaprTreeView.FindNode("carol@mail.example").IsOnline));
                 window.SignOut();

@@ -75,7 +75,7 @@ namespace EvteNix.Tests
         private void SignInCarol()
         {
             TestProfile.Settings.DeviceID = 0;
-            window.SignIn("carol", "carol1", "cdesk");
+            window.SignIn("carol", "carol1");
             ProgramWindow.WaitFor(() => StatusBar == "Ready");
         }
 
@@ -86,7 +86,7 @@ namespace EvteNix.Tests
             {
                 SignInCarol();
                 Assert.True(PWSServerHost.InRCSMode);
-                relay.WaitFor("NEWCONN carol&cdesk");
+                relay.WaitFor("NEWCONN carol&caroldesk");
                 Assert.Equal("127.0.0.2:" + Library.RCSPublicPort, window.Mdi._UserInstanceInfo.PublicIPAddress);
 
                 string file = Path.Combine(TestProfile.NewFolder(), "relayed.txt");
@@ -94,7 +94,7 @@ namespace EvteNix.Tests
                 window.UI(delegate { window.Mdi.Share(new[] { file }, null); });
                 using (var browser = new TcpClient("127.0.0.2", Convert.ToInt32(Library.RCSPublicPort)))
                 {
-                    byte[] request = Encoding.UTF8.GetBytes("GET /carol/cdesk/GET?bob&x&y&z&" + SylelorHashCode.GetFileHashCode(file) + " HTTP/1.1\r\n\r\n");
+                    byte[] request = Encoding.UTF8.GetBytes("GET /carol/caroldesk/GET?bob&x&y&z&" + SylelorHashCode.GetFileHashCode(file) + " HTTP/1.1\r\n\r\n");
                     browser.GetStream().Write(request, 0, request.Length);
                     string answer = new StreamReader(browser.GetStream()).ReadToEnd();
                     Assert.StartsWith("HTTP/1.1 200 OK", answer);
@@ -103,11 +103,11 @@ namespace EvteNix.Tests
 
                 FieldInfo lastReply = typeof(PWSServerHost).GetField("lastReplytime", BindingFlags.Instance | BindingFlags.NonPublic);
                 DateTime before = (DateTime)lastReply.GetValue(window.Mdi.Obj_PWSStatusHandler.PWSServer);
-                relay.WaitFor("RCSKA carol&cdesk", 1, 90);
+                relay.WaitFor("RCSKA carol&caroldesk", 1, 90);
                 ProgramWindow.WaitFor(() => (DateTime)lastReply.GetValue(window.Mdi.Obj_PWSStatusHandler.PWSServer) > before);
 
                 window.SignOut();
-                relay.WaitFor("RCSDIE carol&cdesk");
+                relay.WaitFor("RCSDIE carol&caroldesk");
             }
         }
 
@@ -117,9 +117,9 @@ namespace EvteNix.Tests
             using (var relay = new RelayProcess("127.0.0.2"))
             {
                 SignInCarol();
-                relay.WaitFor("NEWCONN carol&cdesk");
-                relay.Message("RCSDIE?carol&cdesk&carol&cdesk");
-                relay.WaitFor("NEWCONN carol&cdesk", 2);
+                relay.WaitFor("NEWCONN carol&caroldesk");
+                relay.Message("RCSDIE?carol&caroldesk&carol&caroldesk");
+                relay.WaitFor("NEWCONN carol&caroldesk", 2);
                 ProgramWindow.WaitFor(() => StatusBar == "Ready");
                 Assert.Equal(Status.SignedIn, window.Status);
                 window.SignOut();
@@ -132,7 +132,7 @@ namespace EvteNix.Tests
             using (var relay = new RelayProcess("127.0.0.3"))
             {
                 SignInCarol();
-                relay.WaitFor("NEWCONN carol&cdesk");
+                relay.WaitFor("NEWCONN carol&caroldesk");
                 Assert.Equal("127.0.0.3:8000", window.Mdi._UserInstanceInfo.RCSAddress);
                 window.SignOut();
             }

@@ -22,7 +22,7 @@ namespace EvteNix.Tests
             this.window = window;
             if (window.Status != ZaprUserControls.Global.Enums.LoginPanelStatus.SignedIn)
             {
-                window.SignIn("alice", "alice1", TestProfile.Settings.DeviceID == 0 ? "testdesk" : null);
+                window.SignIn("alice", "alice1");
             }
         }
 
