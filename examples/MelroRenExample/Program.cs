@@ -25,7 +25,7 @@ static class Program
                 login.ZaprTreeView.UpdateNodes("bob@mail.example", "bob", ZaprTree.Enums.NodeType.Contact, true, true, -1);
                 login.ZaprTreeView.UpdateNodes("carol@mail.example", "carol", ZaprTree.Enums.NodeType.Contact, false, true, -1);
             }
-            Add(tabs, "Login " + status, login);
+            Add(tabs, status == Status.Offline ? "Offline" : status == Status.Online ? "Online" : "Signing in", login);
         }
 
         LinkManagePanel links = new LinkManagePanel { Dock = DockStyle.Fill };
