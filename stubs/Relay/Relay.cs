@@ -40,6 +40,7 @@ internal static class Relay
     private static void Listen(IPAddress host, int port, Action<Socket> handle)
     {
         TcpListener listener = new TcpListener(host, port);
+        listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
         listener.Start();
         new Thread(() =>
         {

@@ -127,6 +127,24 @@ namespace EvteNix.Tests
         }
 
         [Fact]
+        public void WhileTheRelayIsGoneTheClientShowsOfflineAndReadyOnceItIsBack()
+        {
+            var relay = new RelayProcess("127.0.0.2");
+            SignInCarol();
+            relay.WaitFor("NEWCONN carol&caroldesk");
+            relay.Dispose();
+            // The client gives the relay three minutes from its last answer before it goes offline.
+            ProgramWindow.WaitFor(() => StatusBar == "Offline", 300);
+            using (var back = new RelayProcess("127.0.0.2"))
+            {
+                back.WaitFor("NEWCONN carol&caroldesk", 1, 120);
+                ProgramWindow.WaitFor(() => StatusBar == "Ready");
+                Assert.Equal(Status.SignedIn, window.Status);
+                window.SignOut();
+            }
+        }
+
+        [Fact]
         public void AnUnreachableRelayIsReplacedByTheOneTheWebServiceSuggests()
         {
             using (var relay = new RelayProcess("127.0.0.3"))
