@@ -139,8 +139,8 @@ namespace EvteNix.Classes
   
 
         /// <summary>
-        /// Starts the peer server first when its status is None, and logs in directly when it is
-        /// On. For any other status nothing is attempted.
+        /// Starts the peer server first when its status is None or Off, and logs in directly when
+        /// it is On. For any other status nothing is attempted.
         /// </summary>
         private void DoSignIn()
         {
