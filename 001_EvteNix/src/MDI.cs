@@ -205,14 +205,20 @@ namespace EvteNix
 
         internal void SaveUserPasswordAfterLogin()
         {
-            string[] login = null;
-            MethodInvoker read = delegate { login = new[] { pnlLogin.UserName, pnlLogin.Password, pnlLogin.IsSavePassword.ToString(), pnlLogin.IsAutoLogin.ToString() }; };
+            string userName = null, password = null;
+            bool isSave = false, isAutoLogin = false;
+            MethodInvoker read = delegate
+            {
+                userName = pnlLogin.UserName;
+                password = pnlLogin.Password;
+                isSave = pnlLogin.IsSavePassword;
+                isAutoLogin = pnlLogin.IsAutoLogin;
+            };
             if (InvokeRequired) Invoke(read); else read();
-            bool isSave = bool.Parse(login[2]);
-            _ObjZaprSettings.LastUser.UserName = login[0];
-            _ObjZaprSettings.SavedUser.UserName = isSave ? login[0] : "";
-            _ObjZaprSettings.SavedUser.Password = isSave ? login[1] : "";
-            _ObjZaprSettings.SavedUser.IsAutoLogin = isSave && bool.Parse(login[3]);
+            _ObjZaprSettings.LastUser.UserName = userName;
+            _ObjZaprSettings.SavedUser.UserName = isSave ? userName : "";
+            _ObjZaprSettings.SavedUser.Password = isSave ? password : "";
+            _ObjZaprSettings.SavedUser.IsAutoLogin = isSave && isAutoLogin;
             lock (_ObjZaprSettings)
             {
                 _ObjZaprSettings.Serialize();
@@ -250,17 +256,17 @@ namespace EvteNix
         {
             ObjectContactDevice contact = (ObjectContactDevice)DataConverting.LoadZWSDataToObject(_UserInstanceInfo.UserName, userContact);
             string local = _AppShell.GetSingleContactUser(_UserInstanceInfo.UserName, contact.SylelorContactUserID, "(null)");
-            if (local == null)
+            bool isNew = local == null;
+            if (isNew)
             {
                 _AppShell.AddContacts(contact);
                 local = _AppShell.GetSingleContactUser(_UserInstanceInfo.UserName, contact.SylelorContactUserID, "(null)");
             }
-            else
+            contact.SylelorUserRecordID = Convert.ToInt32(local.Split(Library.ColumnSplitCharacter[0])[0]);
+            if (!isNew)
             {
-                contact.SylelorUserRecordID = Convert.ToInt32(local.Split(Library.ColumnSplitCharacter[0])[0]);
                 _AppShell.ModifyContact(contact);
             }
-            contact.SylelorUserRecordID = Convert.ToInt32(local.Split(Library.ColumnSplitCharacter[0])[0]);
             // As after a ping: status 1 makes the contact visible.
             contact.IsVisibleGUI = contact.IsVisibleGUI || contact.ContactStatus == "1";
 
