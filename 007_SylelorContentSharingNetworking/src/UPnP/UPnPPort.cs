@@ -96,7 +96,11 @@ namespace Sylelor.ContentSharing.Networking.UPnP
                 }
                 if (location == null) return null;
 
-                XDocument description = XDocument.Parse(new WebClient().DownloadString(location));
+                XDocument description;
+                using (WebClient client = new WebClient())
+                {
+                    description = XDocument.Parse(client.DownloadString(location));
+                }
                 XElement service = description.Descendants().Where(e => e.Name.LocalName == "service")
                     .FirstOrDefault(e => e.Elements().Any(c => c.Name.LocalName == "serviceType"
                         && (c.Value.Contains("WANIPConnection") || c.Value.Contains("WANPPPConnection"))));
@@ -116,10 +120,12 @@ namespace Sylelor.ContentSharing.Networking.UPnP
                 + "</u:AddPortMapping></s:Body></s:Envelope>";
             try
             {
-                WebClient client = new WebClient();
-                client.Headers.Add("Content-Type", "text/xml; charset=\"utf-8\"");
-                client.Headers.Add("SOAPAction", "\"" + serviceType + "#AddPortMapping\"");
-                client.UploadString(controlUrl, body);
+                using (WebClient client = new WebClient())
+                {
+                    client.Headers.Add("Content-Type", "text/xml; charset=\"utf-8\"");
+                    client.Headers.Add("SOAPAction", "\"" + serviceType + "#AddPortMapping\"");
+                    client.UploadString(controlUrl, body);
+                }
                 return true;
             }
             catch (WebException ex)
