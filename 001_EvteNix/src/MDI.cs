@@ -42,6 +42,7 @@ namespace EvteNix
         private readonly ToolStripStatusLabel lblStatus = new ToolStripStatusLabel("Offline");
         private readonly ToolStripProgressBar prgProcess = new ToolStripProgressBar();
         private readonly NotifyIcon trayIcon = new NotifyIcon();
+        internal readonly ContextMenuStrip shareMenu = new ContextMenuStrip();
         private System.Threading.Timer _KeepContactLifeTimer;
         private LoginPanelStatus _LoginStatus = LoginPanelStatus.NotSignedin;
         private bool _IsClosingAfterSignOut;
@@ -79,7 +80,6 @@ namespace EvteNix
             trayIcon.Text = Library.SylelorTitle;
 
             pnlLogin.ButtonLoginLogout.Click += delegate { SignInOrOut(); };
-            ContextMenuStrip shareMenu = new ContextMenuStrip();
             shareMenu.Items.Add("Share files...", null, delegate { ShareFromDialog(false); });
             shareMenu.Items.Add("Share a folder...", null, delegate { ShareFromDialog(true); });
             pnlLogin.PanelTheTop.ButtonAddShare.Click += delegate { shareMenu.Show(pnlLogin.PanelTheTop.ButtonAddShare, 0, pnlLogin.PanelTheTop.ButtonAddShare.Height); };

@@ -97,6 +97,22 @@ namespace EvteNix.Tests
         }
 
         [Fact]
+        public void TheHeaderButtonsLieInTheWindowAndShareOpensItsMenu()
+        {
+            window.UI(delegate
+            {
+                Rectangle client = window.Mdi.RectangleToScreen(window.Mdi.ClientRectangle);
+                Control share = window.Mdi.pnlLogin.PanelTheTop.ButtonAddShare, add = window.Mdi.pnlLogin.PanelTheTop.ButtonAddContact;
+                Assert.True(client.Contains(share.RectangleToScreen(share.ClientRectangle)));
+                Assert.True(client.Contains(add.RectangleToScreen(add.ClientRectangle)));
+                ControlsTests.Raise(share, "OnClick", EventArgs.Empty);
+            });
+            Assert.True(window.UI(() => window.Mdi.shareMenu.Visible));
+            Assert.Equal(new[] { "Share files...", "Share a folder..." }, window.UI(() => window.Mdi.shareMenu.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
+            window.UI(delegate { window.Mdi.shareMenu.Close(); });
+        }
+
+        [Fact]
         public void SharingAFileAgainShowsItIsSharedAndSendsNothing()
         {
             string text = NewFile("again.txt", "again");

@@ -21,6 +21,8 @@ namespace MelroRen.General
 
         public PanelTitle()
         {
+            // The panel gets the designers' size before its right-anchored parts are added.
+            Size = new Size(450, 49);
             BackColor = Color.White;
             lblImage.SetBounds(6, 6, 24, 24);
             lblImage.Font = new Font("Tahoma", 14F, FontStyle.Bold);

@@ -25,6 +25,14 @@ namespace MelroRen.ZaprPanels.PanelHeader
         {
             InitializeComponent();
 
+            // Mono moves no hidden control when its panel is resized and anchors it where it was
+            // left, so the buttons are put back at their right margins whenever they are shown.
+            foreach (Control button in new Control[] { btnShare, btnAddContact })
+            {
+                int margin = button.Parent.ClientSize.Width - button.Right;
+                button.VisibleChanged += delegate { if (button.Visible) button.Left = button.Parent.ClientSize.Width - margin - button.Width; };
+            }
+
             // Double buffering with all painting in WM_PAINT cuts flicker when the panels redraw.
             this.SetStyle(ControlStyles.DoubleBuffer, true);
             this.SetStyle(ControlStyles.UserPaint, true);
