@@ -41,7 +41,7 @@ namespace EvteNix
         private readonly StatusStrip statusBar = new StatusStrip();
         private readonly ToolStripStatusLabel lblStatus = new ToolStripStatusLabel("Offline");
         private readonly ToolStripProgressBar prgProcess = new ToolStripProgressBar();
-        private readonly NotifyIcon trayIcon = new NotifyIcon();
+        internal readonly NotifyIcon trayIcon = new NotifyIcon();
         internal readonly ContextMenuStrip shareMenu = new ContextMenuStrip();
         private System.Threading.Timer _KeepContactLifeTimer;
         private LoginPanelStatus _LoginStatus = LoginPanelStatus.NotSignedin;
@@ -77,7 +77,13 @@ namespace EvteNix
             Controls.Add(statusBar);
             Controls.Add(menu);
             MainMenuStrip = menu;
+            Icon = new Icon(typeof(MDI).Assembly.GetManifestResourceStream("EvteNix.ico"));
+            trayIcon.Icon = Icon;
             trayIcon.Text = Library.SylelorTitle;
+            trayIcon.Visible = true;
+            // The web service client stores the web site's address, which the panel's links open.
+            SingleInstance.GetZWSInstance();
+            pnlLogin.ZaprBaseLink = SingleInstance.DomainURL;
 
             pnlLogin.ButtonLoginLogout.Click += delegate { SignInOrOut(); };
             shareMenu.Items.Add("Share files...", null, delegate { ShareFromDialog(false); });

@@ -272,7 +272,8 @@ namespace Sylelor.ContentSharing.PWSLibrary
                             TraceLog.WriteForPWS("*****Socket IsNull:" + (socket==null) + "\t IsConnected:" + socket.Connected + "\tpNumPermConns:" + pNumPermConns);
                             RemoveConnection(socket.GetHashCode());
 
-                            if (pNumPermConns == 0 && PWSState != PWSStatus.PWSSTATUS_ENDED && !isConnRequestInProcess)
+                            // After RCSDIE (RCSerror) the relay's close is the goodbye, not a lost connection.
+                            if (pNumPermConns == 0 && PWSState != PWSStatus.PWSSTATUS_ENDED && PWSState != PWSStatus.RCSerror && !isConnRequestInProcess)
                             {
                                 MessageParams msg = new MessageParams("RCSConnect", socket, false, "GET NEWCONN?");
                                 ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProcessRCSMessages), msg);

@@ -145,8 +145,11 @@ namespace EvteNix.Tests
             Assert.Equal("alice", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.UserName);
             Assert.Equal("alice1", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.Password);
             Assert.NotNull(window.Mdi._AppShell.GetSingleContactUser("alice", "bob", "(null)"));
+            Assert.True(window.UI(() => window.Mdi.trayIcon.Visible && window.Mdi.trayIcon.Icon != null));
+            Assert.Equal(Library.SylelorTitle + " - Online", window.UI(() => window.Mdi.trayIcon.Text));
 
             window.SignOut();
+            Assert.Equal(Library.SylelorTitle + " - Offline", window.UI(() => window.Mdi.trayIcon.Text));
             Assert.Equal("0", (string)Device(device).Attribute("loggedIn"));
             Assert.Equal(Sylelor.ContentSharing.Common.PWSStatus.PWSSTATUS_ENDED, Sylelor.ContentSharing.PWSLibrary.PWSServerHost.PWSState);
 

@@ -53,6 +53,7 @@ namespace EvteNix.Tests
 
         public void Dispose()
         {
+            if (_Process.HasExited) return;
             _Process.Kill();
             _Process.WaitForExit();
         }
@@ -108,6 +109,10 @@ namespace EvteNix.Tests
 
                 window.SignOut();
                 relay.WaitFor("RCSDIE carol&caroldesk");
+                // Signed out, the client registers no new connection and keeps none.
+                System.Threading.Thread.Sleep(3000);
+                Assert.Equal(1, relay.Count("NEWCONN carol&caroldesk"));
+                Assert.Equal(0, PWSServerHost.pTableConnections.Count);
             }
         }
 
@@ -129,12 +134,14 @@ namespace EvteNix.Tests
         [Fact]
         public void WhileTheRelayIsGoneTheClientShowsOfflineAndReadyOnceItIsBack()
         {
-            var relay = new RelayProcess("127.0.0.2");
-            SignInCarol();
-            relay.WaitFor("NEWCONN carol&caroldesk");
-            relay.Dispose();
-            // The client gives the relay three minutes from its last answer before it goes offline.
-            ProgramWindow.WaitFor(() => StatusBar == "Offline", 300);
+            using (var relay = new RelayProcess("127.0.0.2"))
+            {
+                SignInCarol();
+                relay.WaitFor("NEWCONN carol&caroldesk");
+                relay.Dispose();
+                // The client gives the relay three minutes from its last answer before it goes offline.
+                ProgramWindow.WaitFor(() => StatusBar == "Offline", 300);
+            }
             using (var back = new RelayProcess("127.0.0.2"))
             {
                 back.WaitFor("NEWCONN carol&caroldesk", 1, 120);

@@ -251,9 +251,9 @@ namespace EvteNix.Classes
 
                         _MainForm.Obj_PWSStatusHandler.RCS_Thread();
 
-                        // Waits while the status is Launching or still None. LoginFinalising runs
-                        // only if the status ends On.
-                        while ((_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.Launching) || (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.None))
+                        // Waits while the status is Launching or still None, or while a failed relay
+                        // is being replaced. LoginFinalising runs only if the status ends On.
+                        while ((_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.Launching) || (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.None) || (_MainForm.Obj_PWSStatusHandler.PWSReConnectStatus == EvteNix.Global.Enums.PWSStatus.RCSRestart))
                         {
                             Thread.Sleep(10);
                         }

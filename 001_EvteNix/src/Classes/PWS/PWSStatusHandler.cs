@@ -462,7 +462,12 @@ namespace EvteNix.Classes.PWS
 
             try
             {
-
+                // A failed relay is replaced below: marked before the server stops, so that
+                // sign-in waits for the restart instead of taking Off as the end.
+                if (this._MainForm._UserInstanceInfo.IsRCSMode)
+                {
+                    this.PWSReConnectStatus = PWSStatus.RCSRestart;
+                }
 
                 if (this.PWSServer != null)
                 {

@@ -276,7 +276,7 @@ namespace MelroRen.ZaprPanels.LoginForm
             }
             set
             {
-                chbxSavePassword = value;
+                chbxSavePassword.Active = false;
             }
 
         }
