@@ -271,6 +271,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                         {
                             TraceLog.WriteForPWS("*****Socket IsNull:" + (socket==null) + "\t IsConnected:" + socket.Connected + "\tpNumPermConns:" + pNumPermConns);
                             RemoveConnection(socket.GetHashCode());
+                            socket.Close();
 
                             // After RCSDIE (RCSerror) the relay's close is the goodbye, not a lost connection.
                             if (pNumPermConns == 0 && PWSState != PWSStatus.PWSSTATUS_ENDED && PWSState != PWSStatus.RCSerror && !isConnRequestInProcess)
