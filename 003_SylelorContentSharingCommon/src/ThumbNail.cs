@@ -75,7 +75,8 @@ namespace Sylelor.ContentSharing.Common
 			Rectangle rectDest = new Rectangle();
 			try
 			{
-				imgInput = new Bitmap(filePath);
+				// libgdiplus is handed the path as it is, so Windows separators are turned into this system's.
+				imgInput = new Bitmap(filePath.Replace('\\', Path.DirectorySeparatorChar));
 				bool filled = false;
 
 				// Small image: drawn at its own size, centred on white. For example, 40x30 lands

@@ -1022,6 +1022,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     if (pic == null)
                     {
                         //Display the default ThumbNail if Any of the error occurs.
+                        if (errorGif.Equals("")) errorGif = ThumbNails.GenericThumbNail;
                         pic = getThumbnailFromServerCache(sMyWebServerRoot + errorGif);
                         if (pic == null)
                         {

@@ -161,6 +161,8 @@ namespace EvteNix.Tests
                 string photos = Path.Combine(Folder, "photos");
                 System.IO.Directory.CreateDirectory(Path.Combine(photos, "sub"));
                 System.IO.File.WriteAllText(Path.Combine(photos, "a.txt"), "in the folder");
+                using (var real = new System.Drawing.Bitmap(40, 30)) real.Save(Path.Combine(photos, "real.png"), System.Drawing.Imaging.ImageFormat.Png);
+                System.IO.File.WriteAllText(Path.Combine(photos, "broken.png"), "not an image");
                 System.IO.File.WriteAllText(Path.Combine(photos, "sub", "b.txt"), "deeper");
                 System.IO.File.WriteAllText(Path.Combine(Folder, "outside.txt"), "outside");
 
@@ -262,6 +264,15 @@ namespace EvteNix.Tests
 
             byte[] folder = PwsHost.Body(shares.Pws.Request(PWSCommands.ZINGEETHUMB + Browser + shares.Directory.FileHashCode));
             Assert.Equal(System.IO.File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ThumbNails.FolderThumbnail)), folder);
+
+            byte[] real = PwsHost.Body(shares.Pws.Request(PWSCommands.ZINGEETHUMB + Browser + shares.Directory.FileHashCode + "/real.png"));
+            using (var thumb = System.Drawing.Image.FromStream(new MemoryStream(real)))
+            {
+                Assert.Equal(System.Drawing.Imaging.ImageFormat.Jpeg, thumb.RawFormat);
+                Assert.Equal(new System.Drawing.Size(64, 64), thumb.Size);
+            }
+            byte[] broken = PwsHost.Body(shares.Pws.Request(PWSCommands.ZINGEETHUMB + Browser + shares.Directory.FileHashCode + "/broken.png"));
+            Assert.Equal(System.IO.File.ReadAllBytes(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ThumbNails.GenericThumbNail)), broken);
         }
 
         [Fact]
