@@ -348,6 +348,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
             catch (SocketException se)
             {
                 TraceLog.WriteForPWS("Exception in trying to RegisterNewConnectionInRCS:" + se.Message);
+                if (s != null) s.Close();
                 s = null;
                 if (this.PWSStartupFail != null)
                 {
@@ -544,7 +545,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
         {
             try
             {
-                if (htPWSCache == null)
+                if (htPWSCache == null || htPWSCache.Count == 0)
                 {
                     AppShell appShell = AppShell.GetAppShellInstance();
                     string mimeTypes = appShell.GetMimeTypes();
@@ -579,7 +580,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 for (int index = 0; index < mimeTypes.Length; index++)
                 {
                     row = mimeTypes[index].Split(Library.ColumnSplitCharacter.ToCharArray());
-                    htPWSCache.Add(row[0], row[1]);
+                    if (row.Length > 1) htPWSCache[row[0]] = row[1];
                 }
             }
             catch (Exception e)
@@ -629,7 +630,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
             try
             {
                
-                htPWSCache = new Hashtable();
+                if (htPWSCache == null) htPWSCache = new Hashtable();
                 _IPInfo = objectIPInfo;
                 inRCSMode = false;
 
@@ -735,7 +736,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                                 connectDone.Set();
                                 return;
                             }
-                            else if (PWSPort < -1 && PWSStartupFail != null)
+                            else if (PWSPort < -1)
                             {
                                 PWSPort = PWSPort * -1;
                                 isNatEnabled = false;
@@ -817,6 +818,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                             String requestString = GetClientRequest(bytesPointer, acceptedSocket, pBytesMax);
                             String decodedString = HttpUtility.UrlDecode(requestString);
                             String[] decodedStrArray = decodedString.Split('\0');
+                            Boolean isHandled = false;
 
                             for (int index = 0; index < decodedStrArray.Length; index++)
                             {
@@ -825,6 +827,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                                     Match m = pCommandRegex.Match(decodedStrArray[index]);
                                     if (m.Success)
                                     {
+                                        isHandled = true;
                                         string value = m.ToString().TrimEnd();
                                         int end = value.IndexOf(" HTTP/1.");
                                         if (end != -1)
@@ -847,10 +850,13 @@ namespace Sylelor.ContentSharing.PWSLibrary
                                     }
                                 }
                             }
+                            // A request that matches no command is answered by closing it.
+                            if (!isHandled) acceptedSocket.Close();
                         }
                         catch (Exception ex)
                         {
                             TraceLog.WriteForPWS("Exception occured trying to start new thread: " + ex.Message);
+                            acceptedSocket.Close();
                         }
                     } while (PWSState != PWSStatus.PWSSTATUS_ENDED);
                 }

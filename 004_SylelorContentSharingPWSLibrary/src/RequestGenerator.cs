@@ -59,6 +59,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
             catch (Exception exc)
             {
                 TraceLog.WriteForPWS("RequestGenerator-RequestGenerator:" + exc.ToString());
+                contactIPAddress = "";
             }
         }
 
@@ -107,8 +108,9 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 }
                 catch (Exception)
                 {
-                    // Any failure, including an unparsable address, just moves to the next
-                    // attempt.
+                    // Any failure, including an unparsable address, closes this attempt's client
+                    // and moves to the next attempt.
+                    if (ClientSocket != null) ClientSocket.Close();
                     continue;
                 }
             }

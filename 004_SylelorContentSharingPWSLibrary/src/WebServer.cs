@@ -367,7 +367,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 // browser always gets a page rather than a dropped connection.
                 TraceLog.WriteForPWS("WebServer-HandleConnection:" + ex.ToString());
                 string errorPage = this.GetPWSErrorPage(CustomErrors.Invalidlink, args);
-                SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                 SendToBrowser(errorPage);
             }
             finally
@@ -465,7 +465,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 {
                     //Display ErrorPage
                     string errorPage = GetPWSErrorPage(CustomErrors.Invalidlink, hashCode);
-                    SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                    SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                     SendToBrowser(errorPage);
                     TraceLog.WriteForPWS("Error in WebServer Class processCommand_LIST: " + Thread.CurrentThread.Name + "\t" + " ErrorMessage: " + ex.Message + "\t" + ex.StackTrace);
                 }
@@ -477,7 +477,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 TraceLog.WriteForPWS("WebServer-processCommand_LIST:" + ex.ToString());
                 //Display ErrorPage
                 string errorPage = GetPWSErrorPage(CustomErrors.Invalidlink, hashCode);
-                SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                 SendToBrowser(errorPage);
                 TraceLog.WriteForPWS("Error in WebServer Class processCommand_LIST: " + Thread.CurrentThread.Name + "\t" + " ErrorMessage: " + ex.Message + "\t" + ex.StackTrace);
             }
@@ -580,7 +580,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     // This error body goes out as text/html, because an empty MIME type defaults
                     // to it in SendHeader.
                     string errorPage = CustomErrors.ListLinkRequestProcessError + ex.Message + "\r\n Stack Trace:" + ex.StackTrace;
-                    SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                    SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                     SendToBrowser(errorPage);
                     TraceLog.WriteForPWS("Error in WebServer Class processCommand_LIST: " + Thread.CurrentThread.Name + "\t" + " ErrorMessage: " + ex.Message + "\t" + ex.StackTrace);
                 }
@@ -681,7 +681,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 {
 
                     string errorPage = GetPWSErrorPage(CustomErrors.Invalidlink, requestedFolderhashCode);
-                    SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                    SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                     SendToBrowser(errorPage);
                     TraceLog.WriteForPWS("Error in WebServer Class GenerateHTMLData_LISTCommand: " + Thread.CurrentThread.Name + "\t" + " ErrorMessage: " + ex.Message + "\t" + ex.StackTrace);
                 }
@@ -846,7 +846,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 if (!System.IO.File.Exists(sRequestedFile) || sRequestedFile.IndexOf(".") < 0)
                 {
                     errorPage = this.GetPWSErrorPage(CustomErrors.Invalidlink, hashCode);
-                    SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                    SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                     SendToBrowser(errorPage);
                 }
                 else
@@ -885,7 +885,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
             catch (System.Exception ex)
             {
                 errorPage = this.GetPWSErrorPage(CustomErrors.Invalidlink, hashCode);
-                SendHeader(sHttpVersion, "", errorPage.Length, " 200 Ok");
+                SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 Ok");
                 SendToBrowser(errorPage);
                 TraceLog.WriteForPWS("Error: " +
                     "processCommand_GETLINK_HTMLResponseSystemFiles: " +
@@ -1241,7 +1241,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                         //Send the ErrorPage.
                         string errorPage = GetPWSErrorPage(CustomErrors.Invalidlink, hashCode);
                         TraceLog.WriteToTrace("Item Not Found in processCommand_GETF :" + SingleFileMetaData + "\t filesMetaData:" + filesMetaData);
-                        SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                        SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                         SendToBrowser(errorPage);
                     }
 
@@ -1250,7 +1250,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 {
                     //Send the ErrorPage.
                     string errorPage = GetPWSErrorPage(CustomErrors.Invalidlink, hashCode);
-                    SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                    SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                     SendToBrowser(errorPage);
                     TraceLog.WriteForPWS("Error in WebServer Class ProcessCommand_GetF: \t ErrorMessage: " + ex.Message + "\t" + ex.StackTrace);
                 }
@@ -1348,7 +1348,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     titleComponents = tokensUrl[index].Split("/".ToCharArray());
 
                     // Get the hashCode of the file.
-                    if (args.IndexOf("/") > -1)
+                    if (tokensUrl[index].IndexOf("/") > -1)
                         hashCode = tokensUrl[index].Substring(0, tokensUrl[index].IndexOf("/"));
                     else
                         hashCode = tokensUrl[index];
@@ -1504,7 +1504,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 {
                     //Send the Error Page.
                     string errorPage = GetPWSErrorPage(CustomErrors.Invalidlink, hashCode);
-                    SendHeader(sHttpVersion, "", errorPage.Length, " 200 OK");
+                    SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(errorPage), " 200 OK");
                     SendToBrowser(errorPage);
                     TraceLog.WriteForPWS("Error in WebServer Class processCommand_GenericGET: \t ErrorMessage: " + ex.Message + "\t" + ex.StackTrace);
                 }
@@ -1677,17 +1677,20 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     }
 
                     // Once the folders are exhausted, the start index is rebased onto the file
-                    // list.
+                    // list; a page that still holds folders starts at the first file.
                     if (startRecordNumber > recCount)
                     {
                         startRecordNumber -= recCount;
+                    }
+                    else
+                    {
+                        startRecordNumber = 1;
                     }
 
                     //For the FOlder and the Files
                     recCount = recCount + dirSearch.GetFiles().Length;
 
-                    // Files are only added, and privacy is only re-read, when folders have not
-                    // already filled the page.
+                    // Files are only added when folders have not already filled the page.
                     if (theFiles.Count < 20)
                     {
                         FileInfo[] files = dirSearch.GetFiles();
@@ -1696,27 +1699,27 @@ namespace Sylelor.ContentSharing.PWSLibrary
                         {
                             FillFileInfo(files, ref theFiles, hashCode, theFiles.Count, startRecordNumber);
                         }
+                    }
 
-                        // get securityin folder...its set by sender
-                        string metaData = _appShell.ItemFromHash(hashCode, myUserName);
-                        string isSecure = metaData.Substring(metaData.Length - 1, 1);
+                    // get securityin folder...its set by sender
+                    string metaData = _appShell.ItemFromHash(hashCode, myUserName);
+                    string isSecure = metaData.Substring(metaData.Length - 1, 1);
 
-                        if (isSecure == "2")
-                        {
-                            isFolderPrivate = true;
-                            isSecurityNull = true;
-                        }
-                        else if (isSecure == "0")
-                        {
-                            isFolderPrivate = false;
-                            isSecurityNull = false;
-                        }
-                        else
-                        {
-                            // An unrecognised flag keeps the privacy last recorded by any request,
-                            // through the static isSecurityNull.
-                            isFolderPrivate = isSecurityNull;
-                        }
+                    if (isSecure == "2")
+                    {
+                        isFolderPrivate = true;
+                        isSecurityNull = true;
+                    }
+                    else if (isSecure == "0")
+                    {
+                        isFolderPrivate = false;
+                        isSecurityNull = false;
+                    }
+                    else
+                    {
+                        // An unrecognised flag keeps the privacy last recorded by any request,
+                        // through the static isSecurityNull.
+                        isFolderPrivate = isSecurityNull;
                     }
                 }
 
@@ -1915,8 +1918,8 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     {
                         // Shutdown before Close lets queued data be flushed to the browser.
                         mySocket.Shutdown(SocketShutdown.Both);
-                        mySocket.Close();
                     }
+                    mySocket.Close();
                 }
             }
             catch (System.Exception ex)
@@ -1932,6 +1935,8 @@ namespace Sylelor.ContentSharing.PWSLibrary
             {
                 string templateData = "";
                 string err = "";
+                // A request with fewer than four requester tokens gets empty ones in the page.
+                if (tokensUrl == null || tokensUrl.Length < 4) Array.Resize(ref tokensUrl, 4);
 
                 templateData = GetTemplate("ErrorTemplate");
 

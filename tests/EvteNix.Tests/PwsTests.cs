@@ -165,6 +165,10 @@ namespace EvteNix.Tests
                 System.IO.File.WriteAllText(Path.Combine(photos, "broken.png"), "not an image");
                 System.IO.File.WriteAllText(Path.Combine(photos, "sub", "b.txt"), "deeper");
                 System.IO.File.WriteAllText(Path.Combine(Folder, "outside.txt"), "outside");
+                string many = Path.Combine(photos, "many");
+                for (int i = 1; i <= 21; i++) System.IO.Directory.CreateDirectory(Path.Combine(many, "folder" + i));
+                System.IO.File.WriteAllText(Path.Combine(many, "first.txt"), "1");
+                System.IO.File.WriteAllText(Path.Combine(many, "second.txt"), "2");
 
                 File = Add(Path.Combine(Folder, "report.txt"), false, ObjectLink.SecurityType.Public);
                 Image = Add(Path.Combine(Folder, "picture.png"), false, ObjectLink.SecurityType.Public);
@@ -245,6 +249,21 @@ namespace EvteNix.Tests
         }
 
         [Fact]
+        public void APageFullOfSubfoldersKeepsThePrivacyAndTheNextPageStartsAtTheFirstFile()
+        {
+            // A subfolder takes the privacy that its shared folder's page has just read.
+            Assert.Contains("<B>Private</B>", shares.Pws.RequestText(PWSCommands.GET + Browser + shares.Directory.FileHashCode));
+            string first = shares.Pws.RequestText(PWSCommands.GET + Browser + shares.Directory.FileHashCode + "/many");
+            Assert.DoesNotContain("first.txt", first);
+            Assert.Contains("<B>Private</B>", first);
+            Assert.DoesNotContain("<B>Public</B>", first);
+
+            string second = shares.Pws.RequestText(PWSCommands.GET + Browser + shares.Directory.FileHashCode + "/many&cp=2");
+            Assert.Contains("first.txt", second);
+            Assert.Contains("second.txt", second);
+        }
+
+        [Fact]
         public void PathsOutOfTheShareAndUnknownHashesGetTheErrorPage()
         {
             string climb = shares.Pws.RequestText(PWSCommands.GET + Browser + shares.Directory.FileHashCode + "/../outside.txt");
@@ -254,6 +273,11 @@ namespace EvteNix.Tests
             string unknown = shares.Pws.RequestText(PWSCommands.GET + Browser + "0000000000000000");
             Assert.Contains("The link you are after is not valid.", unknown);
             Assert.Contains("LISTLINKS?" + Browser.TrimEnd('&') + "&root", unknown);
+
+            byte[] named = shares.Pws.Request(PWSCommands.GET + "b%C3%B8b&x&y&z&0000000000000000");
+            Assert.Contains("Content-Length: " + PwsHost.Body(named).Length + "\r\n", Encoding.UTF8.GetString(named));
+            Assert.Contains("The link you are after is not valid.", shares.Pws.RequestText("?a&b&c&d"));
+            Assert.Empty(shares.Pws.Request("index.html"));
         }
 
         [Fact]

@@ -125,7 +125,7 @@ namespace EvteNix.Classes.PWS
                 Handler_SylelorDie msgNotification = new Handler_SylelorDie(dieRequest.SendSms);
                 // Counted before BeginInvoke so a fast completion callback cannot decrement ahead
                 // of the increment.
-                _SylelorDieThreadCount++;
+                Interlocked.Increment(ref _SylelorDieThreadCount);
                 msgNotification.BeginInvoke(new AsyncCallback(EndInvoke_SylelorDie), null);
                 
                 Thread.Sleep(10);
@@ -143,10 +143,15 @@ namespace EvteNix.Classes.PWS
                 AsyncResult asyncObj = (AsyncResult)result;
                 if (asyncObj.AsyncDelegate is Handler_SylelorDie)
                 {
-                    ((Handler_SylelorDie)asyncObj.AsyncDelegate).EndInvoke(result);
-                    // Sits after EndInvoke, so a send whose EndInvoke throws is logged but never
-                    // leaves the count.
-                    _SylelorDieThreadCount--;
+                    // The count is lowered even when EndInvoke rethrows a failed send.
+                    try
+                    {
+                        ((Handler_SylelorDie)asyncObj.AsyncDelegate).EndInvoke(result);
+                    }
+                    finally
+                    {
+                        Interlocked.Decrement(ref _SylelorDieThreadCount);
+                    }
                 }
             }
             catch (Exception e)
@@ -158,7 +163,7 @@ namespace EvteNix.Classes.PWS
         /// <summary>
         /// Starts at -1 so IsSendDiePingFinished stays false until NotifyLogout resets it to 0.
         /// Each DIE send raises it by one before dispatch, and the completion callback lowers it
-        /// after EndInvoke returns.
+        /// once EndInvoke has returned or thrown.
         /// </summary>
         private int _SylelorDieThreadCount = -1;
 
