@@ -93,6 +93,11 @@ namespace EvteNix
                     if (_LinkInfo.URL != null)
                     {
                         SaveLink();                       
+                        // A link that stays New was not saved (quota), so no email goes out.
+                        if (_LinkInfo.DBStatus == ObjectLink.DBStatusType.New)
+                        {
+                            return false;
+                        }
                     }
                     else
                     {
@@ -140,12 +145,12 @@ namespace EvteNix
 
                                 contact.IsOnline = columns[11] == "0" ? false : true;
 
-                                // The maps are case-insensitive, so user IDs or emails differing
-                                // only in case count as duplicates and Add throws, which ends
-                                // loading at the catch below.
+                                // The maps are case-insensitive, so user IDs differing only in case
+                                // count as duplicates and Add throws, which ends loading at the
+                                // catch below; a shared email keeps the last contact.
                                 _ListContacts.Add(contact.SylelorContactUserID, contact);
                                 _ListContactNames.Add(contact.SylelorContactUserID);
-                                _ListContactsWithEmailKey.Add(contact.EmailAddress, contact);
+                                _ListContactsWithEmailKey[contact.EmailAddress] = contact;
                                 _ListContactEmails.Add(contact.EmailAddress);
                             }
                         }
@@ -175,7 +180,8 @@ namespace EvteNix
                     {
                         string[] columns = item.Split(Library.ColumnSplitCharacter.ToCharArray());
 
-                        if (columns.Length > 0)
+                        // As in LoadContacts, an empty record after the last separator is skipped.
+                        if (columns.Length > 1)
                         {
 
                             ObjGroup group = new ObjGroup();
@@ -192,7 +198,7 @@ namespace EvteNix
                                 foreach (string contactItem in contactsList)
                                 {
                                     columns = contactItem.Split(Library.ColumnSplitCharacter.ToCharArray());
-                                    if (columns.Length > 0)
+                                    if (columns.Length > 1)
                                     {
                                         if (Convert.ToInt32(columns[7]) == 1)
                                         {
@@ -225,7 +231,7 @@ namespace EvteNix
                     {
                         string[] columns = contactItem.Split(Library.ColumnSplitCharacter.ToCharArray());
 
-                        if (columns.Length > 0)
+                        if (columns.Length > 1)
                         {
                             if (Convert.ToInt32(columns[7]) == 1)
                             {
@@ -421,6 +427,11 @@ namespace EvteNix
             // Selecting a group flags each member through EmailSelectedByGroups rather than
             // IsEmailSelected; SendMessage treats either as a recipient.
             ObjGroup selectedGroup = (ObjGroup)_ListGroups[groupID];
+            // A group that was not loaded selects nobody.
+            if (selectedGroup == null)
+            {
+                return;
+            }
             selectedGroup.IsSelected = true;
             foreach (ObjectContact item in selectedGroup.Contacts)
             {

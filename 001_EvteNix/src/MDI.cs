@@ -97,7 +97,7 @@ namespace EvteNix
 
             ZaprUser saved = _ObjZaprSettings.SavedUser;
             pnlLogin.UserName = saved.UserName.Length > 0 ? saved.UserName : _ObjZaprSettings.LastUser.UserName;
-            pnlLogin.Password = saved.Password;
+            pnlLogin.Password = saved.PlainPassword;
             pnlLogin.IsSavePassword = saved.Password.Length > 0;
             pnlLogin.IsAutoLogin = saved.IsAutoLogin;
             pnlLogin.LoginStatus = LoginPanelStatus.NotSignedin;
@@ -223,7 +223,7 @@ namespace EvteNix
             if (InvokeRequired) Invoke(read); else read();
             _ObjZaprSettings.LastUser.UserName = userName;
             _ObjZaprSettings.SavedUser.UserName = isSave ? userName : "";
-            _ObjZaprSettings.SavedUser.Password = isSave ? password : "";
+            _ObjZaprSettings.SavedUser.PlainPassword = isSave ? password : "";
             _ObjZaprSettings.SavedUser.IsAutoLogin = isSave && isAutoLogin;
             lock (_ObjZaprSettings)
             {

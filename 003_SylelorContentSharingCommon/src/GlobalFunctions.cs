@@ -201,6 +201,7 @@ namespace Sylelor.ContentSharing.Common
             catch (Exception exp)
             {
                 System.Console.WriteLine("{0} Exception caught.", exp.InnerException);
+                throw;
             }
         }
 
@@ -384,6 +385,7 @@ namespace Sylelor.ContentSharing.Common
             }
             catch (Exception exp)
             {
+                if (exp.InnerException == null) throw;
                 throw exp.InnerException;
             }
             return true;
@@ -413,10 +415,10 @@ namespace Sylelor.ContentSharing.Common
             }
             finally
             {
-                //shut down and release socket
-                if ((testConnection != null) && (testConnection.Connected))
+                //shut down and release socket, also one that never connected
+                if (testConnection != null)
                 {
-                    testConnection.Shutdown(SocketShutdown.Both);
+                    if (testConnection.Connected) testConnection.Shutdown(SocketShutdown.Both);
                     testConnection.Close();
                 }
             }
@@ -457,10 +459,10 @@ namespace Sylelor.ContentSharing.Common
             }
             finally
             {
-                //shut down and release socket
-                if ((testConnection != null) && (testConnection.Connected))
+                //shut down and release socket, also one that never connected
+                if (testConnection != null)
                 {
-                    testConnection.Shutdown(SocketShutdown.Both);
+                    if (testConnection.Connected) testConnection.Shutdown(SocketShutdown.Both);
                     testConnection.Close();
                 }
             }

@@ -163,10 +163,17 @@ namespace Sylelor.ContentSharing.Common
 			Rectangle rectDest=new Rectangle();
 			try
 			{
+                // The stock images are returned in place of the output bitmap, which is released.
                 if (Directory.Exists(filePath))
+                {
+                    imgOut.Dispose();
                     return ClientImages.thumbnail_folder;
+                }
                 if (!IsImageFile(filePath))
+                {
+                    imgOut.Dispose();
                     return ClientImages.thumbnail_generic;
+                }
 				imgInput = new Bitmap(filePath);
 
 				int destWidth = imgInput.Width;
@@ -207,6 +214,7 @@ namespace Sylelor.ContentSharing.Common
 			{
 				// Any load or draw failure, such as a corrupt file, falls back to the generic
 				// image.
+				imgOut.Dispose();
 				return ClientImages.thumbnail_generic;
 			}
 			finally

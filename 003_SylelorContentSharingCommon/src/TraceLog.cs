@@ -1,11 +1,13 @@
 using System;
 using System.IO;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 namespace Sylelor.ContentSharing.Common
 {
 	/// <summary>
 	/// Writes timestamped lines to per-user log files. Each log has its own lazily created
-	/// listener, also added to Trace.Listeners, so Trace output reaches every open log.
+	/// listener, also added to Trace.Listeners, so Trace output reaches every open log. The
+	/// getters are synchronized, so two threads logging first at once share one listener.
 	/// </summary>
 	public class TraceLog
 	{
@@ -16,6 +18,7 @@ namespace Sylelor.ContentSharing.Common
 		private static TextWriterTraceListener PWSListener;
 		public TraceLog()
 		{}
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private static TextWriterTraceListener GetDebugListener()
 		{
 			if(CommonListener == null)
@@ -23,43 +26,45 @@ namespace Sylelor.ContentSharing.Common
 				// The file goes in the current working directory, named by user, e.g.
 				// "alice_CommonLog.txt", so several users sharing one folder get separate files.
 				String LogFile = Path.Combine(System.Environment.CurrentDirectory,System.Environment.UserName + "_CommonLog.txt");		
-				// OpenOrCreate neither truncates nor appends, so writing starts at offset zero of
-				// any existing file.
-				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.OpenOrCreate); 
+				// Append keeps the log of an earlier run and writes after it.
+				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.Append); 
 				CommonListener = new TextWriterTraceListener(debugStream);
 				Trace.Listeners.Add(CommonListener);
 			}
 			return CommonListener;
 		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private static TextWriterTraceListener GetClientListener()
 		{
 			if(ClientListener == null)
 			{	
 				String LogFile = Path.Combine(System.Environment.CurrentDirectory, System.Environment.UserName + "_ClientLog.txt");		
-				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.OpenOrCreate); 
+				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.Append); 
 				ClientListener = new TextWriterTraceListener(debugStream);
 				Trace.Listeners.Add(ClientListener);                
 			}
 			return ClientListener;
 		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private static TextWriterTraceListener GetAppShellListener()
 		{
 			if(AppShellListener == null)
 			{	
 				String LogFile = Path.Combine(System.Environment.CurrentDirectory,System.Environment.UserName + "_AppShellLog.txt");
 				
-				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.OpenOrCreate); 
+				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.Append); 
 				AppShellListener = new TextWriterTraceListener(debugStream);
 				Trace.Listeners.Add(AppShellListener);
 			}
 			return AppShellListener;
 		}
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		private static TextWriterTraceListener GetAppShellCommonListener()
 		{
 			if(AppCommonShellListener == null)
 			{	
 				String LogFile = Path.Combine(System.Environment.CurrentDirectory,System.Environment.UserName + "_AppShellCommonLog.txt");		
-				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.OpenOrCreate); 
+				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.Append); 
 				AppCommonShellListener = new TextWriterTraceListener(debugStream);
 				Trace.Listeners.Add(AppCommonShellListener);
 			}
@@ -69,12 +74,13 @@ namespace Sylelor.ContentSharing.Common
 		/// The only public getter, so callers outside this class can reach the PWS listener
 		/// directly.
 		/// </summary>
+		[MethodImpl(MethodImplOptions.Synchronized)]
 		public static TextWriterTraceListener GetPWSListener()
 		{
 			if (PWSListener == null)
 			{
 				String LogFile = Path.Combine(System.Environment.CurrentDirectory, System.Environment.UserName + "_PWSLog.txt");
-				FileStream debugStream = new FileStream(LogFile, System.IO.FileMode.OpenOrCreate);
+				FileStream debugStream = new FileStream(LogFile, System.IO.FileMode.Append);
 				PWSListener = new TextWriterTraceListener(debugStream);
 				Trace.Listeners.Add(PWSListener);
 			}

@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Security.Cryptography;
+using System.Text;
 
 namespace Sylelor.ContentSharing.Common
 {
@@ -395,12 +397,12 @@ namespace Sylelor.ContentSharing.Common
                     // size set just above; after an auto update that size is kept.
                     if (!_Instance._IsAutoUpdate)
                     {
-                        // The database file is copied from the current working directory, not the
-                        // executable folder, and only when no copy exists yet, so an existing user
+                        // The database file is copied from the program's folder, whatever the
+                        // working directory, and only when no copy exists yet, so an existing user
                         // database is never overwritten here.
                         if (!File.Exists(_Instance.LocalDBPath))
                         {
-                            File.Copy(System.Environment.CurrentDirectory + "\\sylelor.dat", 
+                            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sylelor.dat"), 
                                 _Instance.LocalDBPath, true);
                         }
                         _Instance._MySize = new Size(0, 0);
@@ -411,7 +413,7 @@ namespace Sylelor.ContentSharing.Common
                     {
                         if (!File.Exists(_Instance.LocalDBPath))
                         {
-                            File.Copy(System.Environment.CurrentDirectory + "\\sylelor.dat",
+                            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "sylelor.dat"),
                                 _Instance.LocalDBPath, true);
                         }
                     }
@@ -430,6 +432,8 @@ namespace Sylelor.ContentSharing.Common
                 catch (Exception ex)
                 {
                     TraceLog.WriteToExceptionLog("ZaprSettings-Instance: " + ex.Message);
+                    // No version is saved, so the next start sees a change and runs the setup again.
+                    _Instance._VersionNumber = "";
                 }
             }
             if (isVersionDetected) _Instance.Serialize();
@@ -562,6 +566,30 @@ namespace Sylelor.ContentSharing.Common
         public ZaprUser()
         {
 
+        }
+
+        /// <summary>
+        /// The saved password as typed. Password holds it protected for this computer's user
+        /// account, so the settings file does not give it away; a password saved unprotected by
+        /// an earlier version is read as it stands.
+        /// </summary>
+        public string PlainPassword
+        {
+            get
+            {
+                try
+                {
+                    return Password.Length == 0 ? "" : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(Password), null, DataProtectionScope.CurrentUser));
+                }
+                catch (Exception)
+                {
+                    return Password;
+                }
+            }
+            set
+            {
+                Password = value.Length == 0 ? "" : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser));
+            }
         }
     }
 

@@ -48,6 +48,42 @@ namespace EvteNix.Tests
         }
 
         [Fact]
+        public void FirstRunFromAnotherFolderCopiesTheDatabaseAndALogIsAppendedTo()
+        {
+            AppDomain domain = AppDomain.CreateDomain("firstrun", null, AppDomain.CurrentDomain.SetupInformation);
+            domain.DoCallBack(FirstRunFromAnotherFolder);
+            string log = (string)domain.GetData("log");
+            Assert.True((bool)domain.GetData("database"));
+            AppDomain.Unload(domain);
+            Assert.StartsWith("a longer line that an earlier run wrote\n", File.ReadAllText(log));
+            Assert.Contains("\nnew entry\t", File.ReadAllText(log));
+        }
+
+        private static void FirstRunFromAnotherFolder()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "evtenix-firstrun-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            string directory = Environment.CurrentDirectory, config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.CurrentDirectory = root;
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(root, "config"));
+            try
+            {
+                ZaprSettings settings = ZaprSettings.Instance(Path.Combine(root, "profile.txt"));
+                AppDomain.CurrentDomain.SetData("database", File.Exists(settings.LocalDBPath.Replace('\\', '/')));
+                string log = Path.Combine(root, Environment.UserName + "_AppShellCommonLog.txt");
+                File.WriteAllText(log, "a longer line that an earlier run wrote\n");
+                TraceLog.WriteForAppShellCommon("new entry");
+                TraceLog.CloseListeners();
+                AppDomain.CurrentDomain.SetData("log", log);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = directory;
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+            }
+        }
+
+        [Fact]
         public void ShortcutGivesItsTargetBack()
         {
             string folder = TestProfile.NewFolder();

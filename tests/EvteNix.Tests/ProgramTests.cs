@@ -143,7 +143,8 @@ namespace EvteNix.Tests
             Assert.Subset(new System.Collections.Generic.HashSet<string>(window.UI(() => window.Mdi.pnlLogin.ZaprTreeView.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray())),
                 new System.Collections.Generic.HashSet<string> { "bob", "carol" });
             Assert.Equal("alice", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.UserName);
-            Assert.Equal("alice1", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.Password);
+            Assert.Equal("alice1", ZaprSettings.Deserialize(TestProfile.ProfilePath).SavedUser.PlainPassword);
+            Assert.DoesNotContain("alice1", File.ReadAllText(TestProfile.ProfilePath) + System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(File.ReadAllText(TestProfile.ProfilePath))));
             Assert.NotNull(window.Mdi._AppShell.GetSingleContactUser("alice", "bob", "(null)"));
             Assert.True(window.UI(() => window.Mdi.trayIcon.Visible && window.Mdi.trayIcon.Icon != null));
             Assert.Equal(Library.SylelorTitle + " - Online", window.UI(() => window.Mdi.trayIcon.Text));
@@ -198,6 +199,11 @@ namespace EvteNix.Tests
             window.StartSignIn("alice", "wrong");
             Assert.Equal("The user name or password is not correct.", window.NextMessage());
             ProgramWindow.WaitFor(() => window.Status == Status.NotSignedin);
+            window.Mdi.Obj_PWSStatusHandler.PWSStatus = EvteNix.Global.Enums.PWSStatus.Failed;
+            window.StartSignIn("alice", "alice1");
+            Assert.Equal("The service cannot be reached at the moment. Please try again later.", window.NextMessage());
+            ProgramWindow.WaitFor(() => window.Status == Status.NotSignedin);
+            window.Mdi.Obj_PWSStatusHandler.PWSStatus = EvteNix.Global.Enums.PWSStatus.Off;
         }
 
         [Fact]

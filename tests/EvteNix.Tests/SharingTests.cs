@@ -132,9 +132,11 @@ namespace EvteNix.Tests
             try
             {
                 string text = NewFile("toomany.txt", "too many");
-                window.Mdi.BeginInvoke(new MethodInvoker(delegate { window.Mdi.Share(new[] { text }, null); }));
+                int mails = Outbox().Length;
+                window.Mdi.BeginInvoke(new MethodInvoker(delegate { window.Mdi.Share(new[] { text }, "bob"); }));
                 Assert.Equal("You have shared as many items as you may.", window.NextMessage());
                 Assert.DoesNotContain(Library.ColumnSplitCharacter, shell.ItemFromHash(SylelorHashCode.GetFileHashCode(text), "alice"));
+                Assert.Equal(mails, Outbox().Length);
             }
             finally
             {

@@ -140,7 +140,7 @@ namespace EvteNix.Classes
 
         /// <summary>
         /// Starts the peer server first when its status is None or Off, and logs in directly when
-        /// it is On. For any other status nothing is attempted.
+        /// it is On. For any other status message 10 is shown and the panel returns to NotSignedin.
         /// </summary>
         private void DoSignIn()
         {
@@ -153,6 +153,11 @@ namespace EvteNix.Classes
                 else if (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.On)
                 {
                     LoginAfterPWSLaunch();
+                }
+                else
+                {
+                    _MainForm._MessageController.CallMessage(10, null);
+                    _MainForm.LoginStatus = LoginPanelStatus.NotSignedin;
                 }
             }
             catch (Exception err)
@@ -175,7 +180,7 @@ namespace EvteNix.Classes
                     _MainForm.Obj_PWSStatusHandler.PWS_Thread();
 
                     // Polls every 10 ms until the server leaves Launching. Login continues only if
-                    // the server ended On.
+                    // the server ended On; otherwise message 10 is shown.
                     while (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.Launching)
                     {
                         Thread.Sleep(10);
@@ -184,6 +189,11 @@ namespace EvteNix.Classes
                     if (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.On)
                     {
                         LoginAfterPWSLaunch();
+                    }
+                    else
+                    {
+                        _MainForm._MessageController.CallMessage(10, null);
+                        _MainForm.LoginStatus = LoginPanelStatus.NotSignedin;
                     }
                 }
                 else
@@ -252,7 +262,8 @@ namespace EvteNix.Classes
                         _MainForm.Obj_PWSStatusHandler.RCS_Thread();
 
                         // Waits while the status is Launching or still None, or while a failed relay
-                        // is being replaced. LoginFinalising runs only if the status ends On.
+                        // is being replaced. LoginFinalising runs only if the status ends On;
+                        // otherwise message 10 is shown.
                         while ((_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.Launching) || (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.None) || (_MainForm.Obj_PWSStatusHandler.PWSReConnectStatus == EvteNix.Global.Enums.PWSStatus.RCSRestart))
                         {
                             Thread.Sleep(10);
@@ -261,6 +272,11 @@ namespace EvteNix.Classes
                         if (_MainForm.Obj_PWSStatusHandler.PWSStatus == EvteNix.Global.Enums.PWSStatus.On)
                         {
                             _MainForm.LoginFinalising();
+                        }
+                        else
+                        {
+                            _MainForm._MessageController.CallMessage(10, null);
+                            _MainForm.LoginStatus = LoginPanelStatus.NotSignedin;
                         }
                     }
                     else

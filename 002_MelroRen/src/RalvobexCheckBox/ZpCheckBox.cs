@@ -200,11 +200,15 @@ namespace MelroRen.RalvobexCheckBox
             base.OnMouseUp(e);
             // The box toggles only when the button is released inside the box rectangle. A click
             // on the text does nothing, and a release elsewhere leaves the state unchanged. The
-            // repaint comes from the Checked setter.
+            // repaint comes from the Checked setter, or from Invalidate when nothing toggles.
+            _MouseState = MouseState.MouseUp;
             if (_RecCheckBox.Contains(e.X, e.Y))
             {
-                _MouseState = MouseState.MouseUp;
                 Checked = !_Checked;
+            }
+            else
+            {
+                this.Invalidate();
             }
         }
 

@@ -95,13 +95,18 @@ namespace EvteNix.Classes.Networking
             {
                 AsyncResult externalDelegate = (AsyncResult)result;
 
-                // The flag is cleared only when the delegate is a Handler_InternetReconnect; if
-                // EndInvoke rethrows an exception from the worker, the catch skips the clear and
-                // the flag stays true.
+                // The flag is cleared only when the delegate is a Handler_InternetReconnect, also
+                // when EndInvoke rethrows an exception from the worker.
                 if (externalDelegate.AsyncDelegate is Handler_InternetReconnect)
                 {
-                    ((Handler_InternetReconnect)externalDelegate.AsyncDelegate).EndInvoke(result);
-                    _IsReconnecting = false;
+                    try
+                    {
+                        ((Handler_InternetReconnect)externalDelegate.AsyncDelegate).EndInvoke(result);
+                    }
+                    finally
+                    {
+                        _IsReconnecting = false;
+                    }
                 }
             }
             catch (Exception ex)

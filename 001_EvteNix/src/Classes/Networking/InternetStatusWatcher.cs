@@ -18,6 +18,8 @@ namespace EvteNix.Classes.Networking
     {
         Boolean _IsFirstTime = true;
         System.Threading.Timer _ThreadTimer;
+        // Held while the timer is changed or stopped, so a check running during Stop finds it gone.
+        readonly object _TimerLock = new object();
 
         public event Handler_InternetStatusChanged OnInternetStatusChanged; 
 
@@ -25,7 +27,7 @@ namespace EvteNix.Classes.Networking
         {
             // Pushes the next tick about 46 days out (4,000,000,000 ms), so a slow check cannot
             // overlap the next callback. It is reset to 20 s below.
-            _ThreadTimer.Change(4000000000u, 4000000000u);
+            lock (_TimerLock) { if (_ThreadTimer != null) _ThreadTimer.Change(4000000000u, 4000000000u); }
 
             NetworkInformationCatcher networkInformationCatcher = new NetworkInformationCatcher();
             bool currentStatus = networkInformationCatcher.GetInternetConnectionStatus();
@@ -44,7 +46,7 @@ namespace EvteNix.Classes.Networking
             Library.IsInternetConnected = currentStatus;
 
             // The first check fires 2 s after Start, and later checks run every 20 s.
-            _ThreadTimer.Change(20000, 20000);
+            lock (_TimerLock) { if (_ThreadTimer != null) _ThreadTimer.Change(20000, 20000); }
 
             _IsFirstTime = false;
         }
@@ -70,10 +72,13 @@ namespace EvteNix.Classes.Networking
 
         public void Stop()
         {
-            if (_ThreadTimer != null)
+            lock (_TimerLock)
             {
-                _ThreadTimer.Dispose();
-                _ThreadTimer = null;
+                if (_ThreadTimer != null)
+                {
+                    _ThreadTimer.Dispose();
+                    _ThreadTimer = null;
+                }
             }
         }
 

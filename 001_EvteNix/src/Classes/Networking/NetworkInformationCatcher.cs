@@ -19,7 +19,7 @@ namespace EvteNix.Classes.Networking
         private extern static bool InternetGetConnectedState(out int connectionDescription, int reservedValue);
 
         //Defined in WinInet.h
-        [DllImport("wininet.dll", CallingConvention = CallingConvention.Cdecl)]
+        [DllImport("wininet.dll", CallingConvention = CallingConvention.StdCall)]
         public static extern CallBackDelegate InternetSetStatusCallback(int hInternet, CallBackDelegate del);
 
         /// <summary>
@@ -245,6 +245,9 @@ dwstatus, IntPtr lpv, int dwstatuslength);
             }
 
             _IsPingFinished = true;
+            // Each check makes a new Ping, so this one is released once it has answered.
+            ((Ping)sender).PingCompleted -= m_Ping_PingCompleted;
+            ((Ping)sender).Dispose();
         }
 
         /// <summary>
@@ -309,16 +312,15 @@ dwstatus, IntPtr lpv, int dwstatuslength);
                             ipInformation.MACAddress = ni.GetPhysicalAddress().ToString();
                         }
 
-                        // Unlike GetIPAddress, there is no IPv4 filter here, so the last gateway
-                        // and unicast address listed win even if they are IPv6. The comparison in
-                        // CheckNetworkInterfaceSwitch depends on these values.
+                        // As in GetIPAddress, only IPv4 gateways and addresses are kept, so the
+                        // comparison in CheckNetworkInterfaceSwitch matches the stored info.
                         foreach (GatewayIPAddressInformation gia in ni.GetIPProperties().GatewayAddresses)
                         {
                             if (gia.Address == null || gia.Address.ToString().Length == 0)
                             {
                                 isValid = false;
                             }
-                            else
+                            else if (gia.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                             {
                                 ipInformation.GateWay = gia.Address.ToString();
                             }
@@ -330,7 +332,7 @@ dwstatus, IntPtr lpv, int dwstatuslength);
                             {
                                 isValid = false;
                             }
-                            else
+                            else if (addr.Address.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                             {
                                 ipInformation.IPAddress = addr.Address.ToString();
                                 ipInformation.Mask = addr.IPv4Mask.ToString();

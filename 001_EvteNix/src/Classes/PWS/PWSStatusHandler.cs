@@ -77,6 +77,7 @@ namespace EvteNix.Classes.PWS
             catch (Exception ex)
             {
                 TraceLog.WriteToExceptionLog("PWSStatusHandler-EndInvoke_PWS: " + ex.Message);
+                PWSStatus = PWSStatus.Off;
             }
         }
 
@@ -197,6 +198,7 @@ namespace EvteNix.Classes.PWS
             catch (Exception ex)
             {
                 TraceLog.WriteToExceptionLog("PWSStatusHandler-LaunchRCSPWS: " + ex.Message);
+                PWSStatus = PWSStatus.Off;
             }
 
 
@@ -488,7 +490,7 @@ namespace EvteNix.Classes.PWS
                             suggestedService.IndexOf(":") + 1) + Library.RCSPublicPort;
 
                         //..retry this with new RCS
-                        this._MainForm.BeginInvoke(new Handler_PWSRestart_Main(RestartPWS), new object[] { PWSStatus.RCSRestart });
+                        new Handler_PWSRestart_Main(RestartPWS).BeginInvoke(PWSStatus.RCSRestart, null, null);
 
                         //..send update to ZWS
                         this._MainForm.Obj_ZWSStatusHandler.UpdateDeviceInfo(this._MainForm._UserInstanceInfo);
@@ -729,12 +731,12 @@ namespace EvteNix.Classes.PWS
                 if (pWSStatus == Sylelor.ContentSharing.Common.PWSStatus.Launched)
                 {
                     //re create PWS
-                    this._MainForm.BeginInvoke(new Handler_PWSRestart_Main(RestartPWS), new object[] { PWSStatus.PWSRestart });
+                    new Handler_PWSRestart_Main(RestartPWS).BeginInvoke(PWSStatus.PWSRestart, null, null);
                 }
                 else if (pWSStatus == Sylelor.ContentSharing.Common.PWSStatus.Running)
                 {
                     //re create RCS with out testing ZWS
-                    this._MainForm.BeginInvoke(new Handler_PWSRestart_Main(RestartPWS), new object[] { PWSStatus.RCSRestart });
+                    new Handler_PWSRestart_Main(RestartPWS).BeginInvoke(PWSStatus.RCSRestart, null, null);
                 }
             }
             catch (Exception e)
@@ -762,6 +764,9 @@ namespace EvteNix.Classes.PWS
             }
         }
 
+        /// <summary>
+        /// Runs on a thread-pool thread, so its wait for Off does not hold up the window.
+        /// </summary>
         private void RestartPWS(PWSStatus pWSStatus)
         {
             try

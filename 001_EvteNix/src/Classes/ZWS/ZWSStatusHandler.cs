@@ -82,6 +82,7 @@ namespace EvteNix.Classes.ZWS
                 if (_TryZWSCounter > 2)
                 {
                     _TryZWSCounter = 0;
+                    TraceLog.WriteToExceptionLog("SylelorLiteForm-LogoutZWS: no logout after three tries");
                     return;
                 }
 

@@ -95,7 +95,7 @@ namespace MelroRen.RalvobexPanels.ShareWizard
 			this.btnAddRecipients.Active = true;
 			this.btnAddRecipients.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
 			this.btnAddRecipients.ButtonStyle = MelroRen.RalvobexButtons.ZpNormalButton.ButtonStyles.Rectangle;
-			this.btnAddRecipients.Cursor = System.Windows.Forms.Cursors.IBeam;
+			this.btnAddRecipients.Cursor = System.Windows.Forms.Cursors.Hand;
 			this.btnAddRecipients.DisableForeColor = System.Drawing.Color.FromArgb(((System.Byte)(192)), ((System.Byte)(192)), ((System.Byte)(192)));
 			this.btnAddRecipients.FocusColorWithMouse = System.Drawing.Color.FromArgb(((System.Byte)(248)), ((System.Byte)(183)), ((System.Byte)(59)));
 			this.btnAddRecipients.FocusColorWithoutMouse = System.Drawing.Color.FromArgb(((System.Byte)(152)), ((System.Byte)(184)), ((System.Byte)(233)));

@@ -331,6 +331,7 @@ namespace MelroRen.ZaprPanels.LoginForm
                 {
                     chbxAutoSignIn.Active = _LastStateOfAutoSignIn;
                     chbxSavePassword.Active = _LastStateOfSavePassword;
+                    _IsLoginInTried = false;
                 }
 
                 tbxPassword.ForeColor = forecolor;
@@ -359,11 +360,13 @@ namespace MelroRen.ZaprPanels.LoginForm
                 lklblTellMeMore.LinkColor = Color.LightGray;
                 // Save the checkbox Active states before clearing them. Reversing this order would
                 // record false and leave both boxes inactive on the return to Offline. Entering
-                // this state again before going Offline would also record the cleared false
-                // values.
+                // this state again before going Offline keeps the states first saved.
+                if (!_IsLoginInTried)
+                {
+                    _LastStateOfSavePassword = chbxSavePassword.Active;
+                    _LastStateOfAutoSignIn = chbxAutoSignIn.Active;
+                }
                 _IsLoginInTried = true;
-                _LastStateOfSavePassword=chbxSavePassword.Active;
-                _LastStateOfAutoSignIn = chbxAutoSignIn.Active;
                 chbxSavePassword.Active = false;
                 chbxAutoSignIn.Active = false;
                 tvwSylelorTree.Dock = DockStyle.None;
