@@ -135,6 +135,7 @@ namespace EvteNix.Tests
                 int mails = Outbox().Length;
                 window.Mdi.BeginInvoke(new MethodInvoker(delegate { window.Mdi.Share(new[] { text }, "bob"); }));
                 Assert.Equal("You have shared as many items as you may.", window.NextMessage());
+                window.UI(delegate { });
                 Assert.DoesNotContain(Library.ColumnSplitCharacter, shell.ItemFromHash(SylelorHashCode.GetFileHashCode(text), "alice"));
                 Assert.Equal(mails, Outbox().Length);
             }
