@@ -1040,7 +1040,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 catch (System.Exception ex)
                 {
                     String dataString = CustomErrors.Invalidlink + ex.Message + "\r\n" + ex.StackTrace;
-                    SendHeader(sHttpVersion, "", dataString.Length, " 404 Not Found");
+                    SendHeader(sHttpVersion, "", System.Text.Encoding.UTF8.GetByteCount(dataString), " 404 Not Found");
                     SendToBrowser(dataString);
                     TraceLog.WriteForPWS("Error: " +
                         "processCommand_THUMB: " +
