@@ -545,26 +545,25 @@ namespace Sylelor.ContentSharing.PWSLibrary
         {
             try
             {
-                if (htPWSCache == null || htPWSCache.Count == 0)
+                AppShell appShell = AppShell.GetAppShellInstance();
+                string mimeTypes = appShell.GetMimeTypes();
+                String[] mimeTypesArray = null;
+                if (mimeTypes != null && mimeTypes.IndexOf(Library.ColumnSplitCharacter) > -1)
                 {
-                    AppShell appShell = AppShell.GetAppShellInstance();
-                    string mimeTypes = appShell.GetMimeTypes();
-                    String[] mimeTypesArray = null;
-                    if (mimeTypes != null && mimeTypes.IndexOf(Library.ColumnSplitCharacter) > -1)
+                    mimeTypesArray = mimeTypes.Split(Library.RecordSplitCharacter.ToCharArray());
+                    if (mimeTypesArray != null)
                     {
-                        mimeTypesArray = mimeTypes.Split(Library.RecordSplitCharacter.ToCharArray());
-                        if (mimeTypesArray != null)
-                        {
-                            htPWSCache = new Hashtable(mimeTypesArray.Length);
-                            AddMimeTypesToHashTable(mimeTypesArray);
-                        }
+                        // Loaded into the cache the host already holds, if any; a second load
+                        // changes nothing.
+                        if (htPWSCache == null) htPWSCache = new Hashtable(mimeTypesArray.Length);
+                        AddMimeTypesToHashTable(mimeTypesArray);
                     }
-                    else
-                    {
-                        TraceLog.WriteToTrace("Mime Types are not found in local database");
-                    }
-                    appShell = null;
                 }
+                else
+                {
+                    TraceLog.WriteToTrace("Mime Types are not found in local database");
+                }
+                appShell = null;
             }
             catch (Exception e)
             {
