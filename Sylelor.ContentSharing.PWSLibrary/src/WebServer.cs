@@ -732,7 +732,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     {
                         int recordslength = records[j].Length;
                         // The security flag is the last column, a single character.
-                        string isSecure = records[j].Substring(recordslength - 1).ToString();
+                        string isSecure = records[j].Substring(recordslength - 1);
                         if (isSecure == "0")
                         {
                             folders[index] = records[j];
@@ -744,9 +744,6 @@ namespace Sylelor.ContentSharing.PWSLibrary
                             privateindex++;
                         }
                     }
-                    tempHTMLPublicString = "";
-                    tempHTMLPublicSecureString = "";
-
                     if (folders[0] != null)
                     {
                         tempHTMLPublicString = htmlParser.ReplaceListTemplateTags(userKey, folders);
@@ -755,15 +752,11 @@ namespace Sylelor.ContentSharing.PWSLibrary
                         // method then returns null.
                         int tableindex = tempHTMLPublicString.IndexOf("<table");
 
-                        int testindex = tempHTMLPublicString.Length;
-
                         StringBuilder sb = new StringBuilder();
                         sb.Append(tempHTMLPublicString.Substring(0, tableindex));
                         sb.Append("<table width='575 px' bgcolor=#EFEFEF style='border: 1px solid #CCCCCC;' align='center'><tr><td><B>Public</B></td></tr></table>");
-                        sb.Append(tempHTMLPublicString.Substring(tableindex, testindex - tableindex));
-                        tempHTMLPublicString = "";
-                        tempHTMLPublicString = sb.ToString();
-                        HTMLString += tempHTMLPublicString;
+                        sb.Append(tempHTMLPublicString.Substring(tableindex));
+                        HTMLString += sb.ToString();
                     }
 
                     if (privateFolders[0] != null)
@@ -771,15 +764,11 @@ namespace Sylelor.ContentSharing.PWSLibrary
                         tempHTMLPublicSecureString = htmlParser.ReplaceListTemplateSecureTags(userKey, privateFolders);
                         int tableindex = tempHTMLPublicSecureString.IndexOf("<table");
 
-                        int testindex = tempHTMLPublicSecureString.Length;
-
                         StringBuilder sb1 = new StringBuilder();
                         sb1.Append(tempHTMLPublicSecureString.Substring(0, tableindex));
                         sb1.Append("<table width='575 px' bgcolor=#EFEFEF style='border: 1px solid #CCCCCC;' align='center'><tr><td><B>Private</B></td></tr></table>");
-                        sb1.Append(tempHTMLPublicSecureString.Substring(tableindex, testindex - tableindex));
-                        tempHTMLPublicSecureString = "";
-                        tempHTMLPublicSecureString = sb1.ToString();
-                        HTMLString += tempHTMLPublicSecureString;
+                        sb1.Append(tempHTMLPublicSecureString.Substring(tableindex));
+                        HTMLString += sb1.ToString();
                     }
 
 
@@ -787,9 +776,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     htmlParser.InnerTemplateData = HTMLString;
                 }
 
-                string httpContent = htmlParser.ReplaceMainTemplateTags(mainTemplate);
-
-                return httpContent;
+                return htmlParser.ReplaceMainTemplateTags(mainTemplate);
             }
             catch (System.Exception ex)
             {
@@ -1599,9 +1586,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 // Listing links in the template get the requester parameters appended, so
                 // navigating back keeps the same requester.
                 htmlParser.template = htmlParser.template.Replace("LISTLINKS?", "LISTLINKS?" + senderReceiverInfo);
-                string httpContent = htmlParser.ReplaceOnePageViewTemplateTags(records);
-
-                return httpContent;
+                return htmlParser.ReplaceOnePageViewTemplateTags(records);
             }
             catch (System.Exception ex)
             {
@@ -1962,9 +1947,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     return err;
                 }
 
-                string httpContent = htmlParser.ReplaceMainTemplateTags(templateData);
-
-                return httpContent;
+                return htmlParser.ReplaceMainTemplateTags(templateData);
             }
             catch (System.Exception ex)
             {
