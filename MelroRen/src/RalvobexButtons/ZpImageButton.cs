@@ -272,24 +272,24 @@ namespace MelroRen.RalvobexButtons
 							// A focused button in the normal state shows the hover image, so
 							// keyboard focus stays visible.
 							if (Focused)
-								pe.Graphics.DrawImage((Bitmap)(_Images[1]),new Point(0,0));
+								pe.Graphics.DrawImage(_Images[1],new Point(0,0));
 							else
-								pe.Graphics.DrawImage((Bitmap)(_Images[0]),new Point(0,0));
+								pe.Graphics.DrawImage(_Images[0],new Point(0,0));
 							break;
 						case States.Hot:
-							pe.Graphics.DrawImage((Bitmap)(_Images[1]),new Point(0,0));
+							pe.Graphics.DrawImage(_Images[1],new Point(0,0));
 							break;						
 						case States.Depress:
-							pe.Graphics.DrawImage((Bitmap)(_Images[2]),new Point(0,0));
+							pe.Graphics.DrawImage(_Images[2],new Point(0,0));
 							break;
 						case States.Disable:
-							pe.Graphics.DrawImage((Bitmap)(_Images[3]),new Point(0,0));
+							pe.Graphics.DrawImage(_Images[3],new Point(0,0));
 							break;
 					}
 				}
 				else
 				{
-					pe.Graphics.DrawImage((Bitmap)(_Images[3]),new Point(0,0));
+					pe.Graphics.DrawImage(_Images[3],new Point(0,0));
 				}
 			}
 		}
