@@ -319,7 +319,7 @@ namespace EvteNix
             if (_LinkInfo.DBStatus == ObjectLink.DBStatusType.New)
             {
                 int iResult = -1;
-                if (_LinkInfo.IsDirection == false)
+                if (_LinkInfo.IsDirectory == false)
                 {                    
                     iResult = _AppShell.AddLinks(_LinkInfo);
                 }
@@ -337,7 +337,7 @@ namespace EvteNix
 
                 // The returned value becomes the local key that SetThumbNail stores the image
                 // under.
-                _LinkInfo.LoalDBKey = iResult;
+                _LinkInfo.LocalDBKey = iResult;
                 _LinkInfo.DBStatus = ObjectLink.DBStatusType.ReadyToUpload;
 
                 //Save ThumbNail
@@ -349,7 +349,7 @@ namespace EvteNix
         {
             try
             {
-                TraceLog.WriteToTrace("SetThumbNail: " + m_ObjectLink.DisplayName + " " + m_ObjectLink.LoalDBKey);
+                TraceLog.WriteToTrace("SetThumbNail: " + m_ObjectLink.DisplayName + " " + m_ObjectLink.LocalDBKey);
 
                 FileInfo fileInfo = new FileInfo(m_ObjectLink.LocalPath);
                 // Only these image extensions get a thumbnail, compared case-insensitively; any
@@ -359,7 +359,7 @@ namespace EvteNix
                 {
                     ThumbNail sizedThumb = new ThumbNail();
                     byte[] lbuThumB = sizedThumb.GetThumbNailBytes_New(fileInfo.FullName);
-                    _AppShell.SetThumbNail(m_ObjectLink.LoalDBKey, lbuThumB);
+                    _AppShell.SetThumbNail(m_ObjectLink.LocalDBKey, lbuThumB);
                 }
             }
             catch (Exception ex)

@@ -84,11 +84,11 @@ namespace Sylelor.ContentSharing.Common
 			inFile.Seek(0, SeekOrigin.Begin);
 			return result;
 		}
-		private static byte [] SHA1Hash(string inFileNmae)
+		private static byte [] SHA1Hash(string inFileName)
 		{
 			
 			SHA1 sha1CSP = new SHA1CryptoServiceProvider();
-			byte [] source = Encoding.UTF8.GetBytes(inFileNmae);
+			byte [] source = Encoding.UTF8.GetBytes(inFileName);
 			byte [] result = sha1CSP.ComputeHash(source);
 			return result;
 		}

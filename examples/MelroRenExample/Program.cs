@@ -44,8 +44,8 @@ static class Program
         }
 
         AdvancedAddLinkPanel advanced = new AdvancedAddLinkPanel { Dock = DockStyle.Fill };
-        advanced.AddLink(new ObjectLink { LocalPath = "/home/alice/report.txt", FileHashCode = "a1", DisplayName = "(null)", Comment = "(null)", LoalDBKey = -1, URL = "http://contentshare.example/alice/desk/a1" });
-        advanced.AddLink(new ObjectLink { LocalPath = "/home/alice/photos", FileHashCode = "b2", DisplayName = "Holiday", Comment = "Pictures", Security = ObjectLink.SecurityType.Secure, LoalDBKey = 3, URL = "http://contentshare.example/alice/desk/b2" });
+        advanced.AddLink(new ObjectLink { LocalPath = "/home/alice/report.txt", FileHashCode = "a1", DisplayName = "(null)", Comment = "(null)", LocalDBKey = -1, URL = "http://contentshare.example/alice/desk/a1" });
+        advanced.AddLink(new ObjectLink { LocalPath = "/home/alice/photos", FileHashCode = "b2", DisplayName = "Holiday", Comment = "Pictures", Security = ObjectLink.SecurityType.Secure, LocalDBKey = 3, URL = "http://contentshare.example/alice/desk/b2" });
         Add(tabs, "Advanced", advanced);
 
         if (args.Length > 0) tabs.SelectedIndex = int.Parse(args[0]);

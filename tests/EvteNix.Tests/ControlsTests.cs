@@ -119,8 +119,8 @@ namespace EvteNix.Tests
             var panel = new AdvancedAddLinkPanel();
             using (Show(panel))
             {
-                var unsaved = new ObjectLink { LocalPath = "/tmp/a.txt", FileHashCode = "aaaa", DisplayName = "(null)", LoalDBKey = -1 };
-                var saved = new ObjectLink { LocalPath = "/tmp/b.txt", FileHashCode = "bbbb", DisplayName = "Bee", LoalDBKey = 5 };
+                var unsaved = new ObjectLink { LocalPath = "/tmp/a.txt", FileHashCode = "aaaa", DisplayName = "(null)", LocalDBKey = -1 };
+                var saved = new ObjectLink { LocalPath = "/tmp/b.txt", FileHashCode = "bbbb", DisplayName = "Bee", LocalDBKey = 5 };
                 panel.AddLink(unsaved);
                 panel.AddLink(saved);
                 Assert.Equal(2, panel.LinkControls.Count);

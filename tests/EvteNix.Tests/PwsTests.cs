@@ -172,7 +172,7 @@ namespace EvteNix.Tests
 
                 File = Add(Path.Combine(Folder, "report.txt"), false, ObjectLink.SecurityType.Public);
                 Image = Add(Path.Combine(Folder, "picture.png"), false, ObjectLink.SecurityType.Public);
-                shell.SetThumbNail(Image.LoalDBKey, new byte[] { 71, 73, 70, 1, 2 });
+                shell.SetThumbNail(Image.LocalDBKey, new byte[] { 71, 73, 70, 1, 2 });
                 Directory = Add(photos, true, ObjectLink.SecurityType.Secure);
                 Hidden = Add(Path.Combine(Folder, "secret.txt"), false, ObjectLink.SecurityType.Hidden);
                 Pws = new PwsHost();
@@ -181,7 +181,7 @@ namespace EvteNix.Tests
             private static ObjectLink Add(string path, bool folder, ObjectLink.SecurityType security)
             {
                 ObjectLink link = ShellTests.NewLink("pwsowner", path, folder, security);
-                link.LoalDBKey = folder ? ShellTests.Shell.AddDirectory(link) : ShellTests.Shell.AddLinks(link);
+                link.LocalDBKey = folder ? ShellTests.Shell.AddDirectory(link) : ShellTests.Shell.AddLinks(link);
                 return link;
             }
 

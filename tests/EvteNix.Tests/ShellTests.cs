@@ -23,7 +23,7 @@ namespace EvteNix.Tests
             {
                 LocalPath = path, FileHashCode = Guid.NewGuid().ToString("N").Substring(0, 16), DisplayName = "(null)",
                 SylelorUserName = owner, DateModified = new DateTime(2026, 1, 2), DateCreated = new DateTime(2026, 1, 1),
-                FileSize = folder ? 0 : 5, Comment = "a comment", IsDirection = folder, Security = security
+                FileSize = folder ? 0 : 5, Comment = "a comment", IsDirectory = folder, Security = security
             };
         }
 

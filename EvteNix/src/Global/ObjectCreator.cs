@@ -105,13 +105,13 @@ namespace EvteNix.Global
                     }
                     objLink.LocalPath = filename;
                     objLink.DisplayName = arr[2];
-                    objLink.IsDirection = arr[9] == "1" ? true : false;
+                    objLink.IsDirectory = arr[9] == "1";
                     objLink.DateModified = new DateTime(Convert.ToInt64(arr[4]));
                     objLink.DateCreated = new DateTime(Convert.ToInt64(arr[5]));
                     objLink.FileSize = Convert.ToInt64(arr[6]);
                     objLink.Comment = arr[7];
                     objLink.FileHashCode = hashCode;
-                    objLink.LoalDBKey = Convert.ToInt32(arr[10]);
+                    objLink.LocalDBKey = Convert.ToInt32(arr[10]);
                     objLink.DBStatus = ObjectLink.DBStatusType.IsFromDB;
                     objLink.URL = SingleInstance.CreateURL(userInfo.UserName, hashCode);
 
@@ -125,16 +125,16 @@ namespace EvteNix.Global
                 if (fileOrFolderObj is FileInfo)
                 {
                     objLink.FileSize = ((FileInfo)fileOrFolderObj).Length;
-                    objLink.IsDirection = false;
+                    objLink.IsDirectory = false;
                 }
                 else
                 {
                     objLink.FileSize = 0;
-                    objLink.IsDirection = true;
+                    objLink.IsDirectory = true;
                 }  
                                 
                 objLink.FileHashCode = hashCode;
-                objLink.LoalDBKey = -1;
+                objLink.LocalDBKey = -1;
                 objLink.DBStatus = ObjectLink.DBStatusType.None;
                 objLink.URL = SingleInstance.CreateURL(userInfo.UserName, hashCode);              
                 objLink.DateModified = DateTime.Now;
@@ -214,12 +214,12 @@ namespace EvteNix.Global
                 if (fileOrFolderObj is FileInfo)
                 {
                     linkObject.FileSize = ((FileInfo)fileOrFolderObj).Length;
-                    linkObject.IsDirection = false;
+                    linkObject.IsDirectory = false;
                 }
                 else
                 {
                     linkObject.FileSize = 0;
-                    linkObject.IsDirection = true;
+                    linkObject.IsDirectory = true;
                 }               
 
                 if(userInfo.Basic2AdvancedTransferMode == "Public")
@@ -236,7 +236,7 @@ namespace EvteNix.Global
                 }
             
                 linkObject.FileHashCode = hashCode;
-                linkObject.LoalDBKey = -1;
+                linkObject.LocalDBKey = -1;
                 linkObject.DBStatus = ObjectLink.DBStatusType.None;
                 linkObject.URL = SingleInstance.CreateURL(userInfo.UserName, hashCode);              
                 linkObject.DateModified = DateTime.Now;

@@ -25,8 +25,8 @@ namespace Sylelor.ContentSharing.Common.Objects
         public DateTime DateCreated { get; set; }
         public long FileSize { get; set; }
         public string Comment { get; set; }
-        public bool IsDirection { get; set; }
-        public int LoalDBKey { get; set; }
+        public bool IsDirectory { get; set; }
+        public int LocalDBKey { get; set; }
         public SecurityType Security { get; set; }
         public DBStatusType DBStatus { get; set; }
         public string URL { get; set; }

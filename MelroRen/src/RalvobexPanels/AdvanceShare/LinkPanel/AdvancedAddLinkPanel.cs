@@ -49,10 +49,10 @@ namespace MelroRen.RalvobexPanels.AdvanceShare.LinkPanel
         {
             LinkInfoPanel.LinkInfoPanel l = (LinkInfoPanel.LinkInfoPanel)sender;
             
-            if (l.LinkInfo.LoalDBKey != -1)
+            if (l.LinkInfo.LocalDBKey != -1)
             {
                 if(DeleteLinkOccured != null)
-                    this.DeleteLinkOccured(l.LinkInfo.LoalDBKey, sender);
+                    this.DeleteLinkOccured(l.LinkInfo.LocalDBKey, sender);
             }
             else
             {
