@@ -141,9 +141,9 @@ namespace EvteNix
                                 contact.SylelorContactRecordID = Convert.ToInt32(columns[0]);  //ContactRecordID
                                 // Any value other than "0" counts as registered; the same rule
                                 // applies to online.
-                                contact.IsRegistered = columns[10] == "0" ? false : true;
+                                contact.IsRegistered = columns[10] != "0";
 
-                                contact.IsOnline = columns[11] == "0" ? false : true;
+                                contact.IsOnline = columns[11] != "0";
 
                                 // The maps are case-insensitive, so user IDs differing only in case
                                 // count as duplicates and Add throws, which ends loading at the

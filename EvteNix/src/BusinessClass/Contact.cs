@@ -124,7 +124,7 @@ namespace EvteNix.BusinessClass
                 throw (new Exception("AddContactForm-AddContactExecute: No Contact in the localDB"));
             }
 
-            m_result = _AppShell.GetSingleContactGroup(_UserInfo.UserName, Convert.ToInt32(m_contactID).ToString(), _GroupID);
+            m_result = _AppShell.GetSingleContactGroup(_UserInfo.UserName, m_contactID.ToString(), _GroupID);
             if (m_result != null)
                 return false;
             else

@@ -17,7 +17,7 @@ namespace EvteNix.Global
         /// Approved gives 1, OptedOut 2, Pending 3 and Unknown 4. Any other status value maps to
         /// -1.
         /// </summary>
-        public Int32 CovertToInt32(Sylelor.ContentSharing.ZWSAPI.SylelorWS.ContactStatus m_status)
+        public Int32 ConvertToInt32(Sylelor.ContentSharing.ZWSAPI.SylelorWS.ContactStatus m_status)
         {
             if (m_status == Sylelor.ContentSharing.ZWSAPI.SylelorWS.ContactStatus.Approved)
                 return 1;

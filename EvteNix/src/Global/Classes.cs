@@ -189,11 +189,9 @@ namespace EvteNix.Global
                     Directory.CreateDirectory(profileFolder);
                 }
 
-                string HashCode = null;
-                HashCode = "Production_Zpar.txt2";
                 // The file name is the hash of a fixed string, so the path stays the same across
                 // runs.
-                HashCode = SylelorHashCode.GetDirectoryHashCode(HashCode);
+                string HashCode = SylelorHashCode.GetDirectoryHashCode("Production_Zpar.txt2");
                 _ProfileLocation = profileFolder + @"\" + HashCode;
             }
 

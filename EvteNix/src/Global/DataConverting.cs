@@ -73,7 +73,7 @@ namespace EvteNix.Global
                 contactDevice.ZWSContactRecordID = userContact.sylelorContactUserID.ToString();
                 contactDevice.EmailAddress = userContact.emailAddress.ToLower();
                 contactDevice.BlockNotification = (userContact.IsNotificationBlock) ? "1" : "0";
-                contactDevice.ContactStatus = (new Casting().CovertToInt32(userContact.currentStatus)).ToString();
+                contactDevice.ContactStatus = (new Casting().ConvertToInt32(userContact.currentStatus)).ToString();
                 contactDevice.ContactPubKey = "(null)";
                 contactDevice.ContactDevGUID = userContact.deviceID.ToString();
                 // PublicIPAddress is expected to be "ip:port". A value without a colon makes
