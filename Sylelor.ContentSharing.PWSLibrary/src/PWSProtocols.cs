@@ -1,6 +1,7 @@
 namespace Sylelor.ContentSharing.PWSLibrary
 {
     using System.Collections;
+    using Sylelor.ContentSharing.Common;
 
     /// <summary>
     /// Protocol definition and format for communications necessary with ZAPR
@@ -27,12 +28,12 @@ namespace Sylelor.ContentSharing.PWSLibrary
         }
         private static void AddCommands()
         {
-            commands.Add("ZINGREPLY?");
-            commands.Add("DIE?");
-            commands.Add("ZAPRAC?");
-            commands.Add("HC?");
-            commands.Add("ZING?");
-            commands.Add("RCSKA?");
+            commands.Add(PWSCommands.ZINGREPLY);
+            commands.Add(PWSCommands.ZINGEEDIE);
+            commands.Add(PWSCommands.ZAPRAC);
+            commands.Add(PWSCommands.HC);
+            commands.Add(PWSCommands.ZINGEEPING);
+            commands.Add(PWSCommands.GETKA);
         }
     }
 }

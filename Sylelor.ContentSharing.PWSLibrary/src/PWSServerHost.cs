@@ -260,9 +260,9 @@ namespace Sylelor.ContentSharing.PWSLibrary
                                             ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProcessRCSMessages), new MessageParams(recvdArgs, socket, false, recvdCommand));
                                         }
                                     }
-                                    else if (decodedStrArray[index].IndexOf("RCSConnect") > -1)
+                                    else if (decodedStrArray[index].IndexOf(RCSProtocolMessages.pRCSConnect) > -1)
                                     {
-                                        ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProcessRCSMessages), new MessageParams("RCSConnect", socket, false, "GET NEWCONN?"));
+                                        ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProcessRCSMessages), new MessageParams(RCSProtocolMessages.pRCSConnect, socket, false, PWSCommands.NEWCONN));
                                     }
                                 }
                             }
@@ -276,7 +276,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                             // After RCSDIE (RCSerror) the relay's close is the goodbye, not a lost connection.
                             if (pNumPermConns == 0 && PWSState != PWSStatus.PWSSTATUS_ENDED && PWSState != PWSStatus.RCSerror && !isConnRequestInProcess)
                             {
-                                MessageParams msg = new MessageParams("RCSConnect", socket, false, "GET NEWCONN?");
+                                MessageParams msg = new MessageParams(RCSProtocolMessages.pRCSConnect, socket, false, PWSCommands.NEWCONN);
                                 ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProcessRCSMessages), msg);
                             }
                             break;
@@ -305,7 +305,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 data = parms.message.Split(' ');
                 switch (data[0])
                 {
-                    case "RCSConnect":
+                    case RCSProtocolMessages.pRCSConnect:
                         ConnRequestInProcess(true);
                         ThreadPool.QueueUserWorkItem(new WaitCallback(this.Connect2RCSServer), parms.isMainSocket);
                         break;
@@ -331,7 +331,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
                 s.Connect(localEndPoint);
 
-                SendClientInformation(s, "GET NEWCONN?");
+                SendClientInformation(s, PWSCommands.NEWCONN);
 
                 if (s.Connected && s.RemoteEndPoint != null)
                 {
@@ -508,11 +508,11 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 {
                     if (lastReplytime.AddMinutes(3) >= DateTime.Now)
                     {
-                        GenerateKeepAlive("RCSKA?");
+                        GenerateKeepAlive(PWSCommands.GETKA);
                     }
                     else if (!isConnRequestInProcess && lastReplytime.AddMinutes(5) >= DateTime.Now)
                     {
-                        ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProcessRCSMessages), new MessageParams("RCSConnect", null, false, "GET NEWCONN?"));
+                        ThreadPool.QueueUserWorkItem(new WaitCallback(this.ProcessRCSMessages), new MessageParams(RCSProtocolMessages.pRCSConnect, null, false, PWSCommands.NEWCONN));
                     }
                     else if (!isConnRequestInProcess && PWSServerException != null && PWSState != PWSStatus.PWSSTATUS_ENDED)
                     {
@@ -888,22 +888,22 @@ namespace Sylelor.ContentSharing.PWSLibrary
             {
                 switch (command)
                 {
-                    case "ZINGREPLY?":
+                    case PWSCommands.ZINGREPLY:
                         ZINGReplyRecievedHandler(args);
                         break;
-                    case "ZING?":
+                    case PWSCommands.ZINGEEPING:
                         HC_ZINGReceivedHandler(args);
                         break;
-                    case "ZAPRAC?":
+                    case PWSCommands.ZAPRAC:
                         ZINGReplyRecievedHandler(args);
                         break;
-                    case "HC?":
+                    case PWSCommands.HC:
                         ZINGReplyRecievedHandler(args);
                         break;
-                    case "DIE?":
+                    case PWSCommands.ZINGEEDIE:
                         DIEReceivedHandler(args);
                         break;
-                    case "RCSKA?":
+                    case PWSCommands.GETKA:
                         lastReplytime = DateTime.Now;
                         break;
                 }

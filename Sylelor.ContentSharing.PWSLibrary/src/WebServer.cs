@@ -304,7 +304,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
             {
                 // The liveness probe is answered before the request is split, so it needs no '&'
                 // parameters and never reaches the five-token check below.
-                if (command.Equals("CHECKZC?"))
+                if (command.Equals(PWSCommands.CHECKZWS2ZC))
                 {
                     SendHeader(sHttpVersion, "", "HELLO".Length, " 200 OK");
                     SendToBrowser("HELLO"); return;
@@ -339,24 +339,24 @@ namespace Sylelor.ContentSharing.PWSLibrary
 
                 switch (command)
                 {
-                    case "LISTLINKS?":
+                    case PWSCommands.ZINGEELIST:
                         processCommand_LIST(); break;
 
-                    case "GETTHUMB?":
+                    case PWSCommands.ZINGEETHUMB:
                         processCommand_THUMB(); break;
 
-                    case "GET?":
+                    case PWSCommands.GET:
                         processCommand_GenericGET(); break;
 
-                    case "GETD?":
+                    case PWSCommands.GETD:
                         isRequiredDownloadHeader = true;
                         processCommand_GenericGET(); break;
 
 
-                    case "GETF?":
+                    case PWSCommands.GETF:
                         ProcessCommand_GetF(); break;
 
-                    case "CHECKZC?":
+                    case PWSCommands.CHECKZWS2ZC:
                         SendHeader(sHttpVersion, "", "HELLO".Length, " 200 OK");
                         SendToBrowser("HELLO"); break;
                 }
@@ -606,7 +606,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
 
                 // Example: requester "u1" and item "h9" with an empty address give
                 // "GETLINK?u1&h9".
-                callBackUrlString = PWSIPAddress + "GETLINK?" + requesterID + "&" + ItemHashCode;
+                callBackUrlString = PWSIPAddress + PWSCommands.ZINGEEGET + requesterID + "&" + ItemHashCode;
 
                 return callBackUrlString;
             }
@@ -1585,7 +1585,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 htmlParser.NavigationURL = navigationUrl;
                 // Listing links in the template get the requester parameters appended, so
                 // navigating back keeps the same requester.
-                htmlParser.template = htmlParser.template.Replace("LISTLINKS?", "LISTLINKS?" + senderReceiverInfo);
+                htmlParser.template = htmlParser.template.Replace(PWSCommands.ZINGEELIST, PWSCommands.ZINGEELIST + senderReceiverInfo);
                 return htmlParser.ReplaceOnePageViewTemplateTags(records);
             }
             catch (System.Exception ex)
