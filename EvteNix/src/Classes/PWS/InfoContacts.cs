@@ -251,12 +251,12 @@ namespace EvteNix.Classes.PWS
                 if (isAHelloPing)
                 {
                     sbReq.Append("/");
-                    sbReq.Append("HC?");
+                    sbReq.Append(PWSCommands.HC);
                 }
                 else
                 {
                     sbReq.Append("/");
-                    sbReq.Append("ZING?");
+                    sbReq.Append(PWSCommands.ZINGEEPING);
                 }
                 sbReq.Append(_MainForm._UserInstanceInfo.UserName);
                 sbReq.Append("&");
@@ -351,7 +351,7 @@ namespace EvteNix.Classes.PWS
                             // DIE?user&device&contact&contactDevice&deviceId&email, with no
                             // leading '/', unlike the ping requests.
                             StringBuilder sbReq = new StringBuilder();
-                            sbReq.Append("DIE?");
+                            sbReq.Append(PWSCommands.ZINGEEDIE);
                             sbReq.Append(_MainForm._UserInstanceInfo.UserName);
                             sbReq.Append("&");
                             sbReq.Append(_MainForm._UserInstanceInfo.DeviceName);
@@ -398,7 +398,7 @@ namespace EvteNix.Classes.PWS
                             StringBuilder sbReq = new StringBuilder();
                             // The relay request repeats this user's own name and device in the
                             // contact fields.
-                            sbReq.Append("RCSDIE?");
+                            sbReq.Append(PWSCommands.ZC2RCSDIE);
                             sbReq.Append(_MainForm._UserInstanceInfo.UserName);
                             sbReq.Append("&");
                             sbReq.Append(_MainForm._UserInstanceInfo.DeviceName);

@@ -337,7 +337,7 @@ namespace EvteNix.Classes.PWS
 
                 StringBuilder strBuilder = new StringBuilder();
                 strBuilder.Append(("/"));
-                strBuilder.Append("ZINGREPLY?");
+                strBuilder.Append(PWSCommands.ZINGREPLY);
                 strBuilder.Append(this._MainForm._UserInstanceInfo.UserName);
                 strBuilder.Append("&");
                 strBuilder.Append(this._MainForm._UserInstanceInfo.DeviceName);
@@ -367,7 +367,7 @@ namespace EvteNix.Classes.PWS
 
             StringBuilder strBuilder = new StringBuilder();
             strBuilder.Append(("/"));
-            strBuilder.Append("ZINGREPLY?");
+            strBuilder.Append(PWSCommands.ZINGREPLY);
             strBuilder.Append(SylelorReply_Info[0].ToString());
             strBuilder.Append("&");
             strBuilder.Append(SylelorReply_Info[3].ToString());
