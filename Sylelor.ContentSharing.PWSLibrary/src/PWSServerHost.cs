@@ -20,7 +20,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
     {
         private int PWSPort;
         private Boolean isStarted = false;
-        private Socket ss;
+        private Socket listenerSocket;
         public static Hashtable htThreads = new Hashtable();
         private static Hashtable htPWSCache;
         private UPnPPort newUPnPPort;
@@ -64,9 +64,9 @@ namespace Sylelor.ContentSharing.PWSLibrary
             }
         }
 
-        public void SetHCHandler(InformMe ime)
+        public void SetHCHandler(InformMe hcReceived)
         {
-            this.HC_ZINGReceivedHandler = ime;
+            this.HC_ZINGReceivedHandler = hcReceived;
         }
 
         public void SetDieHandler(InformMe m_DieReceive)
@@ -681,22 +681,22 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 }
                 else
                 {
-                    if (ss != null && ss.Connected)
+                    if (listenerSocket != null && listenerSocket.Connected)
                     {
-                        ss.Shutdown(SocketShutdown.Both);
-                        ss.Close();
+                        listenerSocket.Shutdown(SocketShutdown.Both);
+                        listenerSocket.Close();
                     }
-                    else if (ss != null)
+                    else if (listenerSocket != null)
                     {
-                        ss.Close();
+                        listenerSocket.Close();
                     }
                 }
                 return true;
             }
-            catch (SocketException sex)
+            catch (SocketException socketEx)
             {
-                TraceLog.WriteForPWS("Socket Exception in Stoping PWS:" + sex.Message + "\t ErrorCode:" + sex.ErrorCode);
-                throw sex;
+                TraceLog.WriteForPWS("Socket Exception in Stoping PWS:" + socketEx.Message + "\t ErrorCode:" + socketEx.ErrorCode);
+                throw socketEx;
             }
             catch (Exception ex)
             {
@@ -742,20 +742,20 @@ namespace Sylelor.ContentSharing.PWSLibrary
                             }
                             theIpEndPoint = new IPEndPoint(IPAddress.Any, PWSPort);
 
-                            ss = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                            listenerSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 
-                            ss.Bind(theIpEndPoint);
-                            ss.Listen(100);
+                            listenerSocket.Bind(theIpEndPoint);
+                            listenerSocket.Listen(100);
                             isStarted = true;
                             connectDone.Set();
                             TraceLog.WriteToTrace("PWS Running on: " +
                                       theIpEndPoint.Address.ToString() + ":" +
                                       theIpEndPoint.Port);
                         }
-                        catch (SocketException sex)
+                        catch (SocketException socketEx)
                         {
-                            System.Console.WriteLine("An Exception Occurred while Listening :" + sex.Message + "\t Socket ErrorCode:" + sex.ErrorCode);
-                            if (sex.ErrorCode == 10048)
+                            System.Console.WriteLine("An Exception Occurred while Listening :" + socketEx.Message + "\t Socket ErrorCode:" + socketEx.ErrorCode);
+                            if (socketEx.ErrorCode == 10048)
                             {
                                 if (setAgain)
                                 {
@@ -764,14 +764,14 @@ namespace Sylelor.ContentSharing.PWSLibrary
                                 }
                                 else if (PWSStartupFail != null)
                                 {
-                                    this.PWSStartupFail(sex.Message, sex.ErrorCode);
+                                    this.PWSStartupFail(socketEx.Message, socketEx.ErrorCode);
                                     connectDone.Set();
                                     return;
                                 }
                             }
                             else if (PWSStartupFail != null)
                             {
-                                this.PWSStartupFail(sex.Message, sex.ErrorCode);
+                                this.PWSStartupFail(socketEx.Message, socketEx.ErrorCode);
                                 connectDone.Set();
                                 return;
                             }
@@ -795,11 +795,11 @@ namespace Sylelor.ContentSharing.PWSLibrary
                         Socket acceptedSocket = null;
                         try
                         {
-                            acceptedSocket = ss.Accept() as Socket;
+                            acceptedSocket = listenerSocket.Accept();
                         }
                         catch (Exception ex)
                         {
-                            TraceLog.WriteForPWS("Exception occured in ss.Accept: Listener Socket=" + ss + "\t Exception:" + ex.Message);
+                            TraceLog.WriteForPWS("Exception occured in listenerSocket.Accept: Listener Socket=" + listenerSocket + "\t Exception:" + ex.Message);
                             if (PWSState == PWSStatus.PWSSTATUS_LISTENING)
                                 continue;
                             else
@@ -859,12 +859,12 @@ namespace Sylelor.ContentSharing.PWSLibrary
                         }
                     } while (PWSState != PWSStatus.PWSSTATUS_ENDED);
                 }
-                catch (SocketException sex)
+                catch (SocketException socketEx)
                 {
-                    TraceLog.WriteForPWS("An Exception Occurred in PWSServerHost HandleGUI:" + sex.Message + "\t Socket ErrorCode:" + sex.ErrorCode);
+                    TraceLog.WriteForPWS("An Exception Occurred in PWSServerHost HandleGUI:" + socketEx.Message + "\t Socket ErrorCode:" + socketEx.ErrorCode);
                     if (PWSServerException != null && PWSState != PWSStatus.PWSSTATUS_ENDED)
                     {
-                        PWSServerException(sex.Message, PWSStatus.PWSSTATUS_ENDEDUNEXPECTEDLY);
+                        PWSServerException(socketEx.Message, PWSStatus.PWSSTATUS_ENDEDUNEXPECTEDLY);
                     }
                 }
                 catch (Exception ex)
@@ -962,10 +962,10 @@ namespace Sylelor.ContentSharing.PWSLibrary
 
         private void ProcessClient(object client)
         {
-            MessageParams mp = (MessageParams)client;
+            MessageParams messageParams = (MessageParams)client;
 
-            WebServer wsr = new WebServer(mp.socketConnection, mp.message, mp.Command);
-            wsr.HandleConnection();
+            WebServer webServer = new WebServer(messageParams.socketConnection, messageParams.message, messageParams.Command);
+            webServer.HandleConnection();
         }
 
         public static void ParseRequest(String s, out String Command, out String Args)

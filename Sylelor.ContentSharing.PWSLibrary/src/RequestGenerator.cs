@@ -71,7 +71,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
         {
             TcpClient ClientSocket = null;
             NetworkStream ClientStream = null;
-            IPAddress ZAPR = null;
+            IPAddress contactAddress = null;
             Int16 retry = 0;
 
             // In this case just drop the request.. no point in queuing
@@ -90,8 +90,8 @@ namespace Sylelor.ContentSharing.PWSLibrary
                 // of response.
                 try
                 {
-                    ZAPR = IPAddress.Parse(contactIPAddress);
-                    IPEndPoint ZAPRIP = new IPEndPoint(ZAPR, port);
+                    contactAddress = IPAddress.Parse(contactIPAddress);
+                    IPEndPoint contactEndPoint = new IPEndPoint(contactAddress, port);
                     ClientSocket = new TcpClient();
 
                     // Linger for one second so the written bytes get a chance to leave before the
@@ -99,7 +99,7 @@ namespace Sylelor.ContentSharing.PWSLibrary
                     LingerOption myLingerOption = new LingerOption(true, 1);
                     ClientSocket.LingerState = myLingerOption;
                     ClientSocket.SendTimeout = sendTimeOut;
-                    ClientSocket.Connect(ZAPRIP);
+                    ClientSocket.Connect(contactEndPoint);
                     ClientStream = ClientSocket.GetStream();
                     ClientStream.Write(ZINGbuffer, 0, ZINGbuffer.Length);
 
