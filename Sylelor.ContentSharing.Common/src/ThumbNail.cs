@@ -181,8 +181,8 @@ namespace Sylelor.ContentSharing.Common
 
 				// The larger ratio decides the scaling. For example, 200x100 gives 3.125 and
 				// 1.5625, so the output is 64x32, drawn at y=16.
-				float ratioWidth = (float)imgInput.Width/(float)_thumbNail_X;
-				float ratioHeight = (float)imgInput.Height/(float)_thumbNail_X;
+				float ratioWidth = (float)imgInput.Width/_thumbNail_X;
+				float ratioHeight = (float)imgInput.Height/_thumbNail_X;
 				
 				if(ratioWidth>ratioHeight)
 				{
@@ -242,8 +242,7 @@ namespace Sylelor.ContentSharing.Common
 			{
 				ms = new MemoryStream();
 				m_image.Save(ms, ImageFormat.Jpeg);
-				byte[] ss =ms.ToArray();
-				return ss;
+				return ms.ToArray();
 			}
 			catch(Exception ex)
 			{

@@ -14,12 +14,12 @@ namespace Sylelor.ContentSharing.Common
 		private static TextWriterTraceListener CommonListener;
 		private static TextWriterTraceListener ClientListener;
 		private static TextWriterTraceListener AppShellListener;
-		private static TextWriterTraceListener AppCommonShellListener;
+		private static TextWriterTraceListener AppShellCommonListener;
 		private static TextWriterTraceListener PWSListener;
 		public TraceLog()
 		{}
 		[MethodImpl(MethodImplOptions.Synchronized)]
-		private static TextWriterTraceListener GetDebugListener()
+		private static TextWriterTraceListener GetCommonListener()
 		{
 			if(CommonListener == null)
 			{	
@@ -61,14 +61,14 @@ namespace Sylelor.ContentSharing.Common
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		private static TextWriterTraceListener GetAppShellCommonListener()
 		{
-			if(AppCommonShellListener == null)
+			if(AppShellCommonListener == null)
 			{	
 				String LogFile = Path.Combine(System.Environment.CurrentDirectory,System.Environment.UserName + "_AppShellCommonLog.txt");		
 				FileStream debugStream = new FileStream(LogFile,System.IO.FileMode.Append); 
-				AppCommonShellListener = new TextWriterTraceListener(debugStream);
-				Trace.Listeners.Add(AppCommonShellListener);
+				AppShellCommonListener = new TextWriterTraceListener(debugStream);
+				Trace.Listeners.Add(AppShellCommonListener);
 			}
-			return AppCommonShellListener;
+			return AppShellCommonListener;
 		}
 		/// <summary>
 		/// The only public getter, so callers outside this class can reach the PWS listener
@@ -162,10 +162,10 @@ namespace Sylelor.ContentSharing.Common
 				Trace.Listeners.Remove(PWSListener);
 				PWSListener.Close();
 			}
-			if (AppCommonShellListener != null)
+			if (AppShellCommonListener != null)
 			{
-				Trace.Listeners.Remove(AppCommonShellListener);
-				AppCommonShellListener.Close();
+				Trace.Listeners.Remove(AppShellCommonListener);
+				AppShellCommonListener.Close();
 			}
 		}
 
