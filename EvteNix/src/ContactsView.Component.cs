@@ -358,8 +358,8 @@ namespace EvteNix
                      || fileInfo.Extension.ToLower() == ".jpeg" || fileInfo.Extension.ToLower() == ".wmf" || fileInfo.Extension.ToLower() == ".png")
                 {
                     ThumbNail sizedThumb = new ThumbNail();
-                    byte[] lbuThumB = sizedThumb.GetThumbNailBytes_New(fileInfo.FullName);
-                    _AppShell.SetThumbNail(m_ObjectLink.LocalDBKey, lbuThumB);
+                    byte[] thumbnailBytes = sizedThumb.GetThumbNailBytes_New(fileInfo.FullName);
+                    _AppShell.SetThumbNail(m_ObjectLink.LocalDBKey, thumbnailBytes);
                 }
             }
             catch (Exception ex)
