@@ -110,7 +110,7 @@ namespace EvteNix.Tests
         [Fact]
         public void WithoutAGatewayUPnPGivesAFreeLocalPortAndRenewChangesIt()
         {
-            var settings = TestProfile.Settings;
+            TestProfile.Settings.PortNumber = -1; // another test may have saved a port that a server now holds
             var upnp = new UPnPPort(new ObjectIPInfo { IPAddress = "127.0.0.1" });
             int first = upnp.GetUPnPPort();
             Assert.True(first < -1);
