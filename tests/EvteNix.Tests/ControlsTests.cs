@@ -27,6 +27,9 @@ namespace EvteNix.Tests
 
         private static Form Show(Control control)
         {
+            // Mono may hand messages left for the windows of a closed program window to the next
+            // thread that pumps; one that fails closes all open forms, so they are pumped before this one opens.
+            Application.DoEvents();
             var form = new Form { ClientSize = control.Size + new Size(20, 20) };
             form.Controls.Add(control);
             form.Show();
